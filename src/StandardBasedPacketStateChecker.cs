@@ -1,0 +1,84 @@
+using NationalInstruments.InstrumentFramework.RFmx.RFSigAn;
+using NationalInstruments.InstrumentFramework.RFSigAn;
+using System.Collections.Generic;
+
+namespace NationalInstruments.InstrumentFramework.RFmx.BT
+{
+  /// <summary>
+  /// Provides capabilities to check visibility state of controls based on standard values
+  /// </summary>
+  public class StandardBasedPacketStateChecker
+    : PacketBasedVisibilityStateChecker
+  {
+    #region Private Members
+    /// <summary>
+    /// Each list maps one standard to the packet types shown for it; a packet type missing from
+    /// every list is never visible.
+    /// </summary>
+    private static readonly IEnumerable<PacketTypeEnum> _bRPacketTypes = new List<PacketTypeEnum>{
+                                                                                                    PacketTypeEnum.DM1,
+                                                                                                    PacketTypeEnum.DM3,
+                                                                                                    PacketTypeEnum.DM5,
+                                                                                                    PacketTypeEnum.DH1,
+                                                                                                    PacketTypeEnum.DH3,
+                                                                                                    PacketTypeEnum.DH5 };
+    private static readonly IEnumerable<PacketTypeEnum> _eDRPacketTypes = new List<PacketTypeEnum> {
+                                                                                                      PacketTypeEnum.TwoEV3,
+                                                                                                      PacketTypeEnum.TwoEV5,
+                                                                                                      PacketTypeEnum.TwoDH1,
+                                                                                                      PacketTypeEnum.TwoDH3,
+                                                                                                      PacketTypeEnum.TwoDH5,
+                                                                                                      PacketTypeEnum.ThreeEV3,
+                                                                                                      PacketTypeEnum.ThreeEV5,
+                                                                                                      PacketTypeEnum.ThreeDH1,
+                                                                                                      PacketTypeEnum.ThreeDH3,
+                                                                                                      PacketTypeEnum.ThreeDH5 };
+    private static readonly IEnumerable<PacketTypeEnum> _lEPacketTypes = new List<PacketTypeEnum> {
+                                                                                                    PacketTypeEnum.LE,
+                                                                                                  };
+    private static readonly IEnumerable<PacketTypeEnum> _lECSPacketTypes = new List<PacketTypeEnum> {
+                                                                                                    PacketTypeEnum.LECS,
+                                                                                                  };
+
+    /// <summary>
+    /// Every Standard value passed to the constructor must have an entry here, or the indexer
+    /// throws KeyNotFoundException.
+    /// </summary>
+    private static readonly Dictionary<Standard, IEnumerable<PacketTypeEnum>> _packetTypesDictionary = new Dictionary<Standard, IEnumerable<PacketTypeEnum>>
+                                                                      {
+                                                                        {Standard.BR, _bRPacketTypes},
+                                                                        {Standard.EDR, _eDRPacketTypes},
+                                                                        {Standard.LE, _lEPacketTypes},
+                                                                        {Standard.LECS, _lECSPacketTypes}
+                                                                      };
+    #endregion
+
+    #region Constructor
+    /// <summary>
+    /// Initializes a new instance of the <see cref="StandardBasedPacketStateChecker" /> class.
+    /// </summary>
+    /// <param name="standardsDeterminingVisibility">Specifies list of configurable test standards for visibility state check.</param>
+    public StandardBasedPacketStateChecker(params Standard[] standardsDeterminingVisibility)
+      : base(GetPacketTypesBasedOnStandards(standardsDeterminingVisibility))
+    {
+
+    }
+
+    /// <summary>
+    /// Builds the union of packet types, e.g. BR and EDR gives 6 + 10 = 16 types; repeating a
+    /// standard repeats its types, which does not change Contains.
+    /// </summary>
+    private static IEnumerable<PacketTypeEnum> GetPacketTypesBasedOnStandards(params Standard[] standardsDeterminingVisibility)
+    {
+      var packetTypes = new List<PacketTypeEnum>();
+      foreach(var standard in standardsDeterminingVisibility)
+      {
+        // Static and run before the base constructor, so it cannot use instance state.
+        packetTypes.AddRange(_packetTypesDictionary[standard]);
+      }
+
+      return packetTypes;
+    }
+    #endregion
+  }
+}
