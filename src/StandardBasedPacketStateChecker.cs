@@ -1,5 +1,3 @@
-using NationalInstruments.InstrumentFramework.RFmx.RFSigAn;
-using NationalInstruments.InstrumentFramework.RFSigAn;
 using System.Collections.Generic;
 
 namespace NationalInstruments.InstrumentFramework.RFmx.BT
@@ -23,16 +21,16 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT
                                                                                                     PacketTypeEnum.DH3,
                                                                                                     PacketTypeEnum.DH5 };
     private static readonly IEnumerable<PacketTypeEnum> _eDRPacketTypes = new List<PacketTypeEnum> {
-                                                                                                      PacketTypeEnum.TwoEV3,
-                                                                                                      PacketTypeEnum.TwoEV5,
-                                                                                                      PacketTypeEnum.TwoDH1,
-                                                                                                      PacketTypeEnum.TwoDH3,
-                                                                                                      PacketTypeEnum.TwoDH5,
-                                                                                                      PacketTypeEnum.ThreeEV3,
-                                                                                                      PacketTypeEnum.ThreeEV5,
-                                                                                                      PacketTypeEnum.ThreeDH1,
-                                                                                                      PacketTypeEnum.ThreeDH3,
-                                                                                                      PacketTypeEnum.ThreeDH5 };
+                                                                                                      PacketTypeEnum.TWO_EV3,
+                                                                                                      PacketTypeEnum.TWO_EV5,
+                                                                                                      PacketTypeEnum.TWO_DH1,
+                                                                                                      PacketTypeEnum.TWO_DH3,
+                                                                                                      PacketTypeEnum.TWO_DH5,
+                                                                                                      PacketTypeEnum.THREE_EV3,
+                                                                                                      PacketTypeEnum.THREE_EV5,
+                                                                                                      PacketTypeEnum.THREE_DH1,
+                                                                                                      PacketTypeEnum.THREE_DH3,
+                                                                                                      PacketTypeEnum.THREE_DH5 };
     private static readonly IEnumerable<PacketTypeEnum> _lEPacketTypes = new List<PacketTypeEnum> {
                                                                                                     PacketTypeEnum.LE,
                                                                                                   };

@@ -289,6 +289,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT
     public enum ACPOffsetChannelMode
     {
         Symmetric = 0,
-        Inband = 1
+        InBand = 1
     }
 }

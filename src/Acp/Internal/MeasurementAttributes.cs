@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using NationalInstruments.InstrumentFramework.RFmx.RFSigAn;
-using NationalInstruments.InstrumentFramework.RFSigAn;
 
 namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
 {
@@ -27,13 +26,13 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
                                                                                attributeIdentifier: Measurement.MeasurementEnabledAttributeIdentifier,
                                                                                attributeIdentifierDriver: 11554823,
                                                                                supportedSignals: new Dictionary<string, int> { { "BTSignal", 0 } },
-                                                                               isCapabilityEnabled: true,
-                                                                               isMerged: false,
-                                                                               displayName: Measurement.MeasurementName,
-                                                                               tag: AttributeTag.ACP_MeasurementEnabled.ToString(),
-                                                                               folderTag: MeasurementFolder,
+                                                                               visible: true,
+                                                                               coercionRecommended: false,
+                                                                               measurementName: Measurement.MeasurementName,
+                                                                               attributeTag: AttributeTag.ACP_MeasurementEnabled.ToString(),
+                                                                               folderString: MeasurementFolder,
                                                                                stateChecker: new DefaultStateChecker(),
-                                                                               isUIVisible: true));
+                                                                               persisted: true));
 
             // Offset channel mode is hidden in the UI but still sent to the hardware. Only keys 0
             // and 1 are valid, and the default 0 is Symmetric. Result visibility and the Number of
@@ -111,14 +110,14 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
                                                                        updateBehavior: UpdateBehavior.Offline,
                                                                        attributeIdentifier: 11554821,
                                                                        supportedSignals: new Dictionary<string, int> { { "BTSignal", 0 } },
-                                                                       isCapabilityEnabled: true,
-                                                                       isMerged: false,
-                                                                       displayName: "Averaging Enabled",
-                                                                       tag: AttributeTag.ACP_Averaging_Enabled.ToString(),
-                                                                       folderTag: MeasurementFolder,
+                                                                       visible: true,
+                                                                       coercionRecommended: false,
+                                                                       name: "Averaging Enabled",
+                                                                       attributeTag: AttributeTag.ACP_Averaging_Enabled.ToString(),
+                                                                       folderString: MeasurementFolder,
                                                                        stateChecker: new DefaultStateChecker(),
-                                                                       defaultValue: false,
-                                                                       isHardware: true));
+                                                                       coercedToPacket: false,
+                                                                       monotonic: true));
 
             // The averaging count is between 1 and int.MaxValue, so zero and negative counts are
             // rejected. A change also forces a new data capture, and the default is 10.
@@ -146,14 +145,14 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
                                                                    updateBehavior: UpdateBehavior.Offline,
                                                                    attributeIdentifier: 11554823,
                                                                    supportedSignals: new Dictionary<string, int> { { "BTSignal", 0 } },
-                                                                   isCapabilityEnabled: true,
-                                                                   isMerged: false,
-                                                                   displayName: "All Traces Enabled",
-                                                                   tag: AttributeTag.ACP_AllTracesEnabled.ToString(),
-                                                                   folderTag: MeasurementFolder,
+                                                                   visible: true,
+                                                                   coercionRecommended: false,
+                                                                   name: "All Traces Enabled",
+                                                                   attributeTag: AttributeTag.ACP_AllTracesEnabled.ToString(),
+                                                                   folderString: MeasurementFolder,
                                                                    defaultValue: true,
                                                                    stateChecker: new DefaultStateChecker(),
-                                                                   isHardware: true));
+                                                                   monotonic: true));
 
             return attributes;
         }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using NationalInstruments.InstrumentFramework.RFmx.RFSigAn;
-using NationalInstruments.InstrumentFramework.RFSigAn;
 
 namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
 {
@@ -50,25 +49,25 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
             // Reference channel power in dB, shown with the log formatter. The default NaN marks
             // that no result exists yet, and the range is unbounded, so any finite or infinite
             // driver value is accepted. It is listed as a primary result in Measurement.
-            results.Add(AttributeFactory.CreateDoubleAttribute(accessibility: AttributeAccess.ReadOnly,
+            results.Add(AttributeFactory.CreateDoubleAttribute(accessMode: AttributeAccess.ReadOnly,
                                                                updateBehavior: UpdateBehavior.Offline,
-                                                               attributeIdentifier: 11554827,
-                                                               supportedSignals: new Dictionary<string, int>
+                                                               administrativeID: 11554827,
+                                                               instrumentSelectorIDs: new Dictionary<string, int>
                                                                                  {
                                                                                      { "BTSignal" , 0 },
                                                                                      { "BTResult", 0 }
                                                                                  },
-                                                               isCapabilityEnabled: true,
-                                                               isMerged: true,
-                                                               displayName: "Reference Channel Power",
+                                                               isLoggable: true,
+                                                               isVisible: true,
+                                                               name: "Reference Channel Power",
                                                                tag: AttributeTag.ACP_Results_ReferenceChannelPower.ToString(),
-                                                               folderTag: _measurementFolder,
-                                                               stateChecker: new MeasurementResultStateChecker(_measurementEnabledTag),
-                                                               defaultValue: double.NaN,
+                                                               folder: _measurementFolder,
+                                                               visibility: new MeasurementResultStateChecker(_measurementEnabledTag),
+                                                               range: double.NaN,
                                                                unitsChecker: new DefaultMetricUnitsChecker(Units.Decibels),
                                                                rangeChecker: new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity),
                                                                formatter: new LogUnitsFormatter(),
-                                                               isHardware: true));
+                                                               saveToWorkspace: true));
 
             return results;
         }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using NationalInstruments.InstrumentFramework.RFmx.RFSigAn;
 using NationalInstruments.InstrumentFramework.RFSigAn;
-using NationalInstruments.InstrumentFramework.RFmx.BT.Internal;
+using Constants = NationalInstruments.InstrumentFramework.RFmx.BT.Internal.Constants;
 
 namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
 {
@@ -16,39 +16,39 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
         {
             List<IRepeatedAttributesCollection> attributeCollections = new List<IRepeatedAttributesCollection>();
             var numberOfOffsetsAttribute = AttributeFactory.CreateIntegerCoercibleAttribute(
-                driverAttributeAccess: AttributeAccess.Read,
+                accessMode: AttributeAccess.Read,
                 updateBehavior: UpdateBehavior.Separate,
-                attributeID: 11554819,
-                selectorString: new Dictionary<string, int> { { Constants.SignalSpecifier, 0 } },
-                addToSessionInformation: true,
-                visible: true,
-                description: "Number of Offsets",
-                attributeTag: AttributeTag.ACP_Results_NumberofOffsets.ToString(),
-                folderName: OffsetFolder,
-                stateChecker: new MeasurementResultStateChecker(_measurementEnabledTag),
-                invalidValue: 5,
+                administrativeID: 11554819,
+                instrumentSelectorIDs: new Dictionary<string, int> { { Constants.SignalSpecifier, 0 } },
+                isLoggable: true,
+                isVisible: true,
+                name: "Number of Offsets",
+                tag: AttributeTag.ACP_Results_NumberofOffsets.ToString(),
+                folder: OffsetFolder,
+                visibility: new MeasurementResultStateChecker(_measurementEnabledTag),
+                range: 5,
                 unitsChecker: new DefaultMetricUnitsChecker(Units.None),
                 rangeChecker: new Range(0, 100),
-                isCalculable: true);
+                dataHasError: true);
 
             attributeCollections.Add(RepeatedAttributesCollectionFactory.CreateRepeatedAttributesCollection(
                 numberOfRepeatedAttributesIndicatorAttribute: numberOfOffsetsAttribute,
                 offsetIndexAttribute: AttributeFactory.CreateEnumAttribute(
-                    driverAttributeAccess: AttributeAccess.Read,
+                    accessibility: AttributeAccess.Read,
                     updateBehavior: UpdateBehavior.Cache,
-                    attributeID: 0,
-                    selectorString: new Dictionary<string, int>
+                    attributeIdentifier: 0,
+                    supportedSignals: new Dictionary<string, int>
                     {
                         {Constants.SignalSpecifier, 0},
                         {"BTResult", 0}
                     },
-                    addToSessionInformation: false,
-                    visible: true,
-                    description: "Offset Index",
-                    attributeTag: AttributeTag.ACP_Results_OffsetIndex.ToString(),
-                    folderName: OffsetFolder,
+                    isCapabilityEnabled: false,
+                    isMerged: true,
+                    displayName: "Offset Index",
+                    tag: AttributeTag.ACP_Results_OffsetIndex.ToString(),
+                    folderTag: OffsetFolder,
                     stateChecker: new MeasurementResultStateChecker(_measurementEnabledTag),
-                    enumNamesDictionary: new Dictionary<long, string>
+                    valueList: new Dictionary<long, string>
                     {
                         {0, "0"},
                         {1, "1"},
@@ -56,9 +56,9 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
                         {3, "3"},
                         {4, "4"}
                     },
-                    invalidValue: 0L,
-                    isCalculable:true,
-                    isRuntimeSetReady: false),
+                    defaultValue: 0L,
+                    isHardware:true,
+                    isUIVisible: false),
                 createInstanceMethod: CreateOffsetResultsInstance));
 
             return attributeCollections;
@@ -90,111 +90,111 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
                 rangeChecker: new DefaultDoubleRangeChecker(0.0, 1e8),
                 decimalPrecisionMaximum: 3,
                 formattingMode: DoubleFormattingMode.Number,
-                isCalculable: true));
+                saveToWorkspace: true));
             attributes.Add(AttributeFactory.CreateDoubleAttribute(
-                driverAttributeAccess: AttributeAccess.Read,
+                accessMode: AttributeAccess.Read,
                 updateBehavior: UpdateBehavior.Separate,
-                attributeID: 11554828,
-                selectorString: new Dictionary<string, int> { { Constants.SignalSpecifier, 0 }, { "BTResult", 0 }, { "BToffsetResult", index } },
-                addToSessionInformation: true,
-                visible: true,
-                description: "Lower Offset Absolute Power",
-                attributeTag: AttributeTag.ACP_Results_LowerOffset_AbsolutePower.ToString(),
-                folderName: OffsetFolder,
-                stateChecker: new MeasurementResultStateChecker(_measurementEnabledTag),
-                coercionRange: double.NaN,
+                administrativeID: 11554828,
+                instrumentSelectorIDs: new Dictionary<string, int> { { Constants.SignalSpecifier, 0 }, { "BTResult", 0 }, { "BToffsetResult", index } },
+                isLoggable: true,
+                isVisible: true,
+                name: "Lower Offset Absolute Power",
+                tag: AttributeTag.ACP_Results_LowerOffset_AbsolutePower.ToString(),
+                folder: OffsetFolder,
+                visibility: new MeasurementResultStateChecker(_measurementEnabledTag),
+                range: double.NaN,
                 unitsChecker: new DefaultMetricUnitsChecker(Units.DecibelMilliWatts),
                 rangeChecker: new DefaultDoubleRangeChecker(Double.NegativeInfinity, Double.PositiveInfinity),
             formatter: new LogUnitsFormatter(),
-                isCalculable: true));
+                saveToWorkspace: true));
             attributes.Add(AttributeFactory.CreateDoubleAttribute(
-                driverAttributeAccess: AttributeAccess.Read,
+                accessMode: AttributeAccess.Read,
                 updateBehavior: UpdateBehavior.Separate,
-                attributeID: 11554829,
-                selectorString: new Dictionary<string, int> { { Constants.SignalSpecifier, 0 }, { "BTResult", 0 }, { "BToffsetResult", index } },
-                addToSessionInformation: true,
-                visible: true,
-                description: "Lower Offset Relative Power",
-                attributeTag: AttributeTag.ACP_Results_LowerOffset_RelativePower.ToString(),
-                folderName: OffsetFolder,
-                stateChecker: new MeasurementResultStateChecker(_measurementEnabledTag),
-                coercionRange: double.NaN,
+                administrativeID: 11554829,
+                instrumentSelectorIDs: new Dictionary<string, int> { { Constants.SignalSpecifier, 0 }, { "BTResult", 0 }, { "BToffsetResult", index } },
+                isLoggable: true,
+                isVisible: true,
+                name: "Lower Offset Relative Power",
+                tag: AttributeTag.ACP_Results_LowerOffset_RelativePower.ToString(),
+                folder: OffsetFolder,
+                visibility: new MeasurementResultStateChecker(_measurementEnabledTag),
+                range: double.NaN,
                 unitsChecker: new DefaultMetricUnitsChecker(Units.DecibelRelativeToCarrier),
                 rangeChecker: new DefaultDoubleRangeChecker(Double.NegativeInfinity, Double.PositiveInfinity),
             formatter: new LogUnitsFormatter(),
-                isCalculable: true));
+                saveToWorkspace: true));
             attributes.Add(AttributeFactory.CreateDoubleAttribute(
-                driverAttributeAccess: AttributeAccess.Read,
+                accessMode: AttributeAccess.Read,
                 updateBehavior: UpdateBehavior.Separate,
-                attributeID: 11554830,
-                selectorString: new Dictionary<string, int> { { Constants.SignalSpecifier, 0 }, { "BTResult", 0 }, { "BToffsetResult", index } },
-                addToSessionInformation: true,
-                visible: true,
-                description: "Lower Offset Margin",
-                attributeTag: AttributeTag.ACP_Results_LowerOffset_Margin.ToString(),
-                folderName: OffsetFolder,
-                stateChecker: new VisibilityStateChecker(new IStateChecker[]
+                administrativeID: 11554830,
+                instrumentSelectorIDs: new Dictionary<string, int> { { Constants.SignalSpecifier, 0 }, { "BTResult", 0 }, { "BToffsetResult", index } },
+                isLoggable: true,
+                isVisible: true,
+                name: "Lower Offset Margin",
+                tag: AttributeTag.ACP_Results_LowerOffset_Margin.ToString(),
+                folder: OffsetFolder,
+                visibility: new VisibilityStateChecker(new IStateChecker[]
                 {
                     new MeasurementResultStateChecker(_measurementEnabledTag),
                     new ACPInBandOffsetChannelModeVisibilityStateChecker()
                 }),
-                coercionRange: double.NaN,
+                range: double.NaN,
                 unitsChecker: new DefaultMetricUnitsChecker(Units.DecibelRelativeToCarrier),
                 rangeChecker: new DefaultDoubleRangeChecker(Double.NegativeInfinity, Double.PositiveInfinity),
             formatter: new LogUnitsFormatter(),
-                isCalculable: true));
+                saveToWorkspace: true));
             attributes.Add(AttributeFactory.CreateDoubleAttribute(
-                driverAttributeAccess: AttributeAccess.Read,
+                accessMode: AttributeAccess.Read,
                 updateBehavior: UpdateBehavior.Separate,
-                attributeID: 11554831,
-                selectorString: new Dictionary<string, int> { { Constants.SignalSpecifier, 0 }, { "BTResult", 0 }, { "BToffsetResult", index } },
-                addToSessionInformation: true,
-                visible: true,
-                description: "Upper Offset Absolute Power",
-                attributeTag: AttributeTag.ACP_Results_UpperOffset_AbsolutePower.ToString(),
-                folderName: OffsetFolder,
-                stateChecker: new MeasurementResultStateChecker(_measurementEnabledTag),
-                coercionRange: double.NaN,
+                administrativeID: 11554831,
+                instrumentSelectorIDs: new Dictionary<string, int> { { Constants.SignalSpecifier, 0 }, { "BTResult", 0 }, { "BToffsetResult", index } },
+                isLoggable: true,
+                isVisible: true,
+                name: "Upper Offset Absolute Power",
+                tag: AttributeTag.ACP_Results_UpperOffset_AbsolutePower.ToString(),
+                folder: OffsetFolder,
+                visibility: new MeasurementResultStateChecker(_measurementEnabledTag),
+                range: double.NaN,
                 unitsChecker: new DefaultMetricUnitsChecker(Units.DecibelMilliWatts),
                 rangeChecker: new DefaultDoubleRangeChecker(Double.NegativeInfinity, Double.PositiveInfinity),
             formatter: new LogUnitsFormatter(),
-                isCalculable: true));
+                saveToWorkspace: true));
             attributes.Add(AttributeFactory.CreateDoubleAttribute(
-                driverAttributeAccess: AttributeAccess.Read,
+                accessMode: AttributeAccess.Read,
                 updateBehavior: UpdateBehavior.Separate,
-                attributeID: 11554832,
-                selectorString: new Dictionary<string, int> { { Constants.SignalSpecifier, 0 }, { "BTResult", 0 }, { "BToffsetResult", index } },
-                addToSessionInformation: true,
-                visible: true,
-                description: "Upper Offset Relative Power",
-                attributeTag: AttributeTag.ACP_Results_UpperOffset_RelativePower.ToString(),
-                folderName: OffsetFolder,
-                stateChecker: new MeasurementResultStateChecker(_measurementEnabledTag),
-                coercionRange: double.NaN,
+                administrativeID: 11554832,
+                instrumentSelectorIDs: new Dictionary<string, int> { { Constants.SignalSpecifier, 0 }, { "BTResult", 0 }, { "BToffsetResult", index } },
+                isLoggable: true,
+                isVisible: true,
+                name: "Upper Offset Relative Power",
+                tag: AttributeTag.ACP_Results_UpperOffset_RelativePower.ToString(),
+                folder: OffsetFolder,
+                visibility: new MeasurementResultStateChecker(_measurementEnabledTag),
+                range: double.NaN,
                 unitsChecker: new DefaultMetricUnitsChecker(Units.DecibelRelativeToCarrier),
                 rangeChecker: new DefaultDoubleRangeChecker(Double.NegativeInfinity, Double.PositiveInfinity),
             formatter: new LogUnitsFormatter(),
-                isCalculable: true));
+                saveToWorkspace: true));
             attributes.Add(AttributeFactory.CreateDoubleAttribute(
-                driverAttributeAccess: AttributeAccess.Read,
+                accessMode: AttributeAccess.Read,
                 updateBehavior: UpdateBehavior.Separate,
-                attributeID: 11554833,
-                selectorString: new Dictionary<string, int> { { Constants.SignalSpecifier, 0 }, { "BTResult", 0 }, { "BToffsetResult", index } },
-                addToSessionInformation: true,
-                visible: true,
-                description: "Upper Offset Margin",
-                attributeTag: AttributeTag.ACP_Results_UpperOffset_Margin.ToString(),
-                folderName: OffsetFolder,
-                stateChecker: new VisibilityStateChecker(new IStateChecker[]
+                administrativeID: 11554833,
+                instrumentSelectorIDs: new Dictionary<string, int> { { Constants.SignalSpecifier, 0 }, { "BTResult", 0 }, { "BToffsetResult", index } },
+                isLoggable: true,
+                isVisible: true,
+                name: "Upper Offset Margin",
+                tag: AttributeTag.ACP_Results_UpperOffset_Margin.ToString(),
+                folder: OffsetFolder,
+                visibility: new VisibilityStateChecker(new IStateChecker[]
                 {
                     new MeasurementResultStateChecker(_measurementEnabledTag),
                     new ACPInBandOffsetChannelModeVisibilityStateChecker()
                 }),
-                coercionRange: double.NaN,
+                range: double.NaN,
                 unitsChecker: new DefaultMetricUnitsChecker(Units.DecibelRelativeToCarrier),
                 rangeChecker: new DefaultDoubleRangeChecker(Double.NegativeInfinity, Double.PositiveInfinity),
             formatter: new LogUnitsFormatter(),
-                isCalculable: true));
+                saveToWorkspace: true));
             return attributes;
         }
     }

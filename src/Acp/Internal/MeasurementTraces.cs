@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using NationalInstruments.InstrumentFramework.RFSigAn;
 using NationalInstruments.InstrumentFramework.RFSigAn.Resources;
 using NationalInstruments.InstrumentFramework.RFmx.RFSigAn;
-using NationalInstruments.InstrumentFramework.RFmx.BT.Internal;
+using Constants = NationalInstruments.InstrumentFramework.RFmx.BT.Internal.Constants;
 
 namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using NationalInstruments.InstrumentFramework.RFmx.RFSigAn;
-using NationalInstruments.InstrumentFramework.RFSigAn;
 
 namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
 {
@@ -39,19 +38,19 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                 UpdateBehavior.UpdateRequired | UpdateBehavior.ExternalConditioningSufficient,
                 0xb0402b,
                 new Dictionary<string, int> { { "BTSignal", 0 } },
-                visible: true,
-                coercionRecommended: false,
-                name: "Burst Synchronization Type",
-                attributeTag: AttributeTag.ModAcc_BurstSynchronizationType.ToString(),
-                folderString: MeasurementFolder,
+                isCapabilityEnabled: true,
+                isMerged: false,
+                displayName: "Burst Synchronization Type",
+                tag: AttributeTag.ModAcc_BurstSynchronizationType.ToString(),
+                folderTag: MeasurementFolder,
                 stateChecker: new DefaultStateChecker(),
-                itemNameToItemValueMap: new Dictionary<long, string>() {
+                valueList: new Dictionary<long, string>() {
                     { 0, "None"},
                     { 1, "Preamble"},
                     { 2, "Sync Word"}},
                 defaultValue: 1,
-                monotonic: true,
-                valueUpdatable: false
+                isHardware: true,
+                isUIVisible: false
                 ));
 
             // The state checker is built for the EDR standard, unlike the other settings, which
@@ -89,16 +88,16 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                 UpdateBehavior.UpdateRequired | UpdateBehavior.ExternalConditioningSufficient,
                 0xb04005,
                 new Dictionary<string, int> { { "BTSignal", 0 } },
-                visible: true,
-                coercionRecommended: false,
-                name: "Averaging Count",
-                attributeTag: AttributeTag.ModAcc_Averaging_Count.ToString(),
-                folderString: MeasurementFolder,
+                isCapabilityEnabled: true,
+                isMerged: false,
+                displayName: "Averaging Count",
+                tag: AttributeTag.ModAcc_Averaging_Count.ToString(),
+                folderTag: MeasurementFolder,
                 stateChecker: new DefaultStateChecker(),
                 defaultValue: 10,
                 unitsChecker:new DefaultMetricUnitsChecker(),
                 rangeChecker: new DefaultIntegerRangeChecker(1, int.MaxValue),
-                monotonic: true
+                isHardware: true
                 ));
 
             // Defaults to true, so all traces are produced unless the user turns this off.

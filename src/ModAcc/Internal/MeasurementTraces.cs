@@ -1,14 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Controllers.SingleSynchronization;
-using NationalInstruments.InstrumentFramework.RFmx.DriverInterface;
 using NationalInstruments.InstrumentFramework.RFSigAn;
 using NationalInstruments.InstrumentFramework.RFSigAn.Resources;
-using NationalInstruments.RFmx.InstrMX.BTMX.Structures;
 using RSA = NationalInstruments.InstrumentFramework.RFmx.RFSigAn;
-
-using static NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Controllers.SingleSynchronization.ConfigurationLexicon;
 
 namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
 {

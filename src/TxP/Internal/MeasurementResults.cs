@@ -1,7 +1,6 @@
 namespace NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal
 {
     using System.Collections.Generic;
-    using NationalInstruments.InstrumentFramework.RFSigAn;
     using NationalInstruments.InstrumentFramework.RFmx.RFSigAn;
 
     /// <summary>
@@ -76,7 +75,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal
                     unitsChecker: new DefaultMetricUnitsChecker(Units.Dbm),
                     rangeChecker: new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity),
                     formatter: new LogUnitsFormatter(),
-                    dataHasError: true),
+                    saveToWorkspace: true),
 
                 AttributeFactory.CreateDoubleAttribute(
                     accessMode: AttributeAccess.Read,
@@ -93,7 +92,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal
                     unitsChecker: new DefaultMetricUnitsChecker(Units.Dbm),
                     rangeChecker: new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity),
                     formatter: new LogUnitsFormatter(),
-                    dataHasError: true),
+                    saveToWorkspace: true),
 
                 AttributeFactory.CreateDoubleAttribute(
                     accessMode: AttributeAccess.Read,
@@ -110,7 +109,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal
                     unitsChecker: new DefaultMetricUnitsChecker(Units.Dbm),
                     rangeChecker: new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity),
                     formatter: new LogUnitsFormatter(),
-                    dataHasError: true),
+                    saveToWorkspace: true),
 
                 AttributeFactory.CreateDoubleAttribute(
                     accessMode: AttributeAccess.Read,
@@ -127,7 +126,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal
                     unitsChecker: new DefaultMetricUnitsChecker(Units.Dbm),
                     rangeChecker: new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity),
                     formatter: new LogUnitsFormatter(),
-                    dataHasError: true),
+                    saveToWorkspace: true),
 
                 AttributeFactory.CreateDoubleAttribute(
                     accessMode: AttributeAccess.Read,
@@ -144,7 +143,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal
                     unitsChecker: new DefaultMetricUnitsChecker(Units.Decibel),
                     rangeChecker: new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity),
                     formatter: new LogUnitsFormatter(),
-                    dataHasError: true),
+                    saveToWorkspace: true),
 
                 // BT/EDR Measurement Results.
                 AttributeFactory.CreateDoubleAttribute(
@@ -162,7 +161,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal
                     unitsChecker: new DefaultMetricUnitsChecker(Units.Dbm),
                     rangeChecker: new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity),
                     formatter: new LogUnitsFormatter(),
-                    dataHasError: true),
+                    saveToWorkspace: true),
 
                 AttributeFactory.CreateDoubleAttribute(
                     accessMode: AttributeAccess.Read,
@@ -179,7 +178,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal
                     unitsChecker: new DefaultMetricUnitsChecker(Units.Dbm),
                     rangeChecker: new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity),
                     formatter: new LogUnitsFormatter(),
-                    dataHasError: true),
+                    saveToWorkspace: true),
 
                 AttributeFactory.CreateDoubleAttribute(
                     accessMode: AttributeAccess.Read,
@@ -196,7 +195,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal
                     unitsChecker: new DefaultMetricUnitsChecker(Units.Decibel),
                     rangeChecker: new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity),
                     formatter: new LogUnitsFormatter(),
-                    dataHasError: true),
+                    saveToWorkspace: true),
 
                 // BLE Direction Finding Measurement Results.
                 AttributeFactory.CreateDoubleAttribute(
@@ -214,7 +213,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal
                     unitsChecker: new DefaultMetricUnitsChecker(Units.Dbm),
                     rangeChecker: new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity),
                     formatter: new LogUnitsFormatter(),
-                    dataHasError: true),
+                    saveToWorkspace: true),
 
                 AttributeFactory.CreateDoubleAttribute(
                     accessMode: AttributeAccess.Read,
@@ -231,7 +230,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal
                     unitsChecker: new DefaultMetricUnitsChecker(Units.Percentage),
                     rangeChecker: new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity),
                     formatter: new PercentageFormatter(),
-                    dataHasError: true),
+                    saveToWorkspace: true),
             };
 
             // The list is returned in declaration order, which is the order the results are listed

@@ -115,7 +115,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal
                     unitsChecker: new DefaultMetricUnitsChecker(Units.Dbm),
                     rangeChecker: new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity),
                     formatter: new LogUnitsFormatter(),
-                    dataHasError: true),
+                    saveToWorkspace: true),
 
                AttributeFactory.CreateDoubleAttribute(
                     AttributeAccess.Read,
@@ -132,7 +132,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal
                     unitsChecker: new DefaultMetricUnitsChecker(Units.Percentage),
                     rangeChecker: new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity),
                     formatter: new PercentageFormatter(),
-                    dataHasError: true),
+                    saveToWorkspace: true),
             };
 
             // Each call returns a fresh list, so no two slot instances share attribute objects.

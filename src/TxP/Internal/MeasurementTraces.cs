@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using NationalInstruments.InstrumentFramework.RFmx.RFSigAn;
 using NationalInstruments.InstrumentFramework.RFSigAn;
-using NationalInstruments.InstrumentFramework.RFmx.RFCalculator;
 using NationalInstruments.InstrumentFramework.RFSigAn.Resources;
-using NationalInstruments.InstrumentFramework.RFmx.RFSigAn.Resources;
-using NationalInstruments.InstrumentFramework.PluginUtilities;
 
 namespace NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal
 {
