@@ -1,3 +1,5 @@
+using NationalInstruments.InstrumentFramework.RFmx.RFSigAn;
+using NationalInstruments.InstrumentFramework.RFSigAn;
 using System.Collections.Generic;
 
 namespace NationalInstruments.InstrumentFramework.RFmx.BT

@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using NationalInstruments.InstrumentFramework.Plugin;
 using NationalInstruments.InstrumentFramework.RFmx.BT.Internal;
+using NationalInstruments.InstrumentFramework.RFmx.RFSigAn;
 using NationalInstruments.InstrumentFramework.RFSigAn;
 
 #endregion

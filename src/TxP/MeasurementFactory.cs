@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
+using NationalInstruments.InstrumentFramework.Plugin;
 using NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal;
 using NationalInstruments.InstrumentFramework.RFmx.Mode;
 using NationalInstruments.InstrumentFramework.RFSigAn;

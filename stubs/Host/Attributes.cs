@@ -143,11 +143,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
         public IValueFormatter Formatter { get; internal set; }
 
         public abstract object Value { get; }
-
-        public override string ToString()
-        {
-            return Tag;
-        }
     }
 
     /// <summary>

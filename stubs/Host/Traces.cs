@@ -48,7 +48,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
         int Fetch(IDriverOperations driverOperations, double timeout, out IList<object> data);
     }
 
-    public class Trace : ITrace
+    public class MeasurementTrace : ITrace
     {
         public string Identifier { get; internal set; }
 
@@ -108,7 +108,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
             string traceTypeTag,
             string administrativeID)
         {
-            return new Trace
+            return new MeasurementTrace
             {
                 DataAttributes = new[] { analogWaveformAttribute },
                 ReferenceAttributes = new[] { referenceLevelAttribute },
@@ -137,7 +137,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
             string traceLabel,
             string traceColorAttributeName)
         {
-            return new Trace
+            return new MeasurementTrace
             {
                 DataAttributes = new[] { spectrumAttribute, absolutePowerAttribute },
                 ReferenceAttributes = new[] { centerFrequencyAttribute, referenceLevelAttribute },
@@ -156,7 +156,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
             string traceLabel,
             string administrativeID)
         {
-            return new Trace
+            return new MeasurementTrace
             {
                 DataAttributes = new[] { spectrumAttribute },
                 ReferenceAttributes = new[] { centerFrequencyAttribute, referenceLevelAttribute },
@@ -173,7 +173,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
             string traceTypeTag,
             string administrativeID)
         {
-            return new Trace
+            return new MeasurementTrace
             {
                 DataAttributes = new[] { pointWaveformAttribute },
                 AttributesDeterminingAvailability = attributesDeterminingTraceAvailability,
@@ -189,7 +189,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
             string traceTitle,
             string administrativeID)
         {
-            return new Trace
+            return new MeasurementTrace
             {
                 DataAttributes = new[] { analogWaveformAttribute },
                 AttributesDeterminingAvailability = attributesDeterminingTraceAvailability,
@@ -218,7 +218,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
             AxisType axisType,
             PlotType plotType)
         {
-            return new Trace
+            return new MeasurementTrace
             {
                 DataAttributes = new[] { analogWaveformAttribute },
                 AttributesDeterminingAvailability = attributesDeterminingTraceAvailability,
@@ -236,7 +236,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
             string traceTitle,
             string administrativeID)
         {
-            return new Trace
+            return new MeasurementTrace
             {
                 DataAttributes = new[] { complexSingleArrayAttribute },
                 AttributesDeterminingAvailability = attributesDeterminingTraceAvailability,

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using NationalInstruments.InstrumentFramework.Plugin;
 using NationalInstruments.InstrumentFramework.RFmx.RFSigAn;
 using NationalInstruments.InstrumentFramework.RFSigAn;
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using NationalInstruments.InstrumentFramework.RFmx;
 using NationalInstruments.InstrumentFramework.RFmx.RFSigAn;
+using NationalInstruments.InstrumentFramework.RFSigAn;
 using Strings = NationalInstruments.InstrumentFramework.RFmx.BT.Resources.Strings;
 
 namespace NationalInstruments.InstrumentFramework.RFmx.BT.FrequencyRange.Internal

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using NationalInstruments.InstrumentFramework.RFmx.RFSigAn;
+using NationalInstruments.InstrumentFramework.RFmx.Mode;
 
 namespace NationalInstruments.InstrumentFramework.RFmx.BT.PowerRamp.Internal
 {

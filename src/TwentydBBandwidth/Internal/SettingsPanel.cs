@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using NationalInstruments.InstrumentFramework.RFSigAn;
+using NationalInstruments.InstrumentFramework.RFmx.RFSigAn;
 
 namespace NationalInstruments.InstrumentFramework.RFmx.BT.TwentydBBandwidth.Internal
 {

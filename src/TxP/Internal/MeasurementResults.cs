@@ -1,6 +1,7 @@
 namespace NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal
 {
     using System.Collections.Generic;
+    using NationalInstruments.InstrumentFramework.RFSigAn;
     using NationalInstruments.InstrumentFramework.RFmx.RFSigAn;
 
     /// <summary>
