@@ -10,12 +10,7 @@ namespace NationalInstruments.RFmx.BTMX
     [Flags]
     public enum RFmxBTMXMeasurementTypes
     {
-        Txp = 1,
-        Acp = 2,
-        ModAcc = 4,
-        FrequencyRange = 8,
-        TwentydBBandwidth = 16,
-        PowerRamp = 32
+        Txp = 1
     }
 
     /// <summary>Driver attribute identifiers; the plug-in casts its int identifiers to it.</summary>
@@ -43,12 +38,9 @@ namespace NationalInstruments.RFmx.BTMX
     {
         private readonly List<string> _namedResultNames = new List<string>();
 
-        internal RFmxBTMX(string signalName)
+        internal RFmxBTMX()
         {
-            SignalName = signalName;
         }
-
-        public string SignalName { get; }
 
         public RFmxInstrMXSignalConfigurationState State { get; private set; } = RFmxInstrMXSignalConfigurationState.None;
 
@@ -87,15 +79,15 @@ namespace NationalInstruments.RFmx.BTMX
 
         public bool IsDisposed { get; private set; }
 
-        public RFmxBTMXTxp Txp { get; } = new RFmxBTMXTxp();
+        public RFmxBTMXMeasurement<RFmxBTMXTxpResults> Txp { get; } = new RFmxBTMXMeasurement<RFmxBTMXTxpResults>();
 
-        public RFmxBTMXAcp Acp { get; } = new RFmxBTMXAcp();
+        public RFmxBTMXMeasurement<RFmxBTMXAcpResults> Acp { get; } = new RFmxBTMXMeasurement<RFmxBTMXAcpResults>();
 
-        public RFmxBTMXModAcc ModAcc { get; } = new RFmxBTMXModAcc();
+        public RFmxBTMXMeasurement<RFmxBTMXModAccResults> ModAcc { get; } = new RFmxBTMXMeasurement<RFmxBTMXModAccResults>();
 
-        public RFmxBTMXFrequencyRange FrequencyRange { get; } = new RFmxBTMXFrequencyRange();
+        public RFmxBTMXMeasurement<RFmxBTMXSpectrumResults> FrequencyRange { get; } = new RFmxBTMXMeasurement<RFmxBTMXSpectrumResults>();
 
-        public RFmxBTMXTwentydBBandwidth TwentydBBandwidth { get; } = new RFmxBTMXTwentydBBandwidth();
+        public RFmxBTMXMeasurement<RFmxBTMXSpectrumResults> TwentydBBandwidth { get; } = new RFmxBTMXMeasurement<RFmxBTMXSpectrumResults>();
 
         internal bool HasRun { get; private set; }
 

@@ -4,9 +4,23 @@
 // is ignored: a signal holds one data set.
 namespace NationalInstruments.RFmx.BTMX
 {
-    public sealed class RFmxBTMXTxp
+    /// <summary>A measurement of a signal: its results.</summary>
+    public sealed class RFmxBTMXMeasurement<TResults>
+        where TResults : new()
     {
-        public RFmxBTMXTxpResults Results { get; } = new RFmxBTMXTxpResults();
+        public TResults Results { get; } = new TResults();
+    }
+
+    /// <summary>The results of a measurement with a spectrum trace (Frequency Range, 20dB Bandwidth; ACP adds its own).</summary>
+    public class RFmxBTMXSpectrumResults
+    {
+        public Spectrum<float> Spectrum { get; set; } = new Spectrum<float>(0);
+
+        public int FetchSpectrum(string selectorString, double timeout, ref Spectrum<float> spectrum)
+        {
+            spectrum = Spectrum.Copy();
+            return 0;
+        }
     }
 
     public sealed class RFmxBTMXTxpResults
@@ -20,65 +34,15 @@ namespace NationalInstruments.RFmx.BTMX
         }
     }
 
-    public sealed class RFmxBTMXAcp
+    public sealed class RFmxBTMXAcpResults : RFmxBTMXSpectrumResults
     {
-        public RFmxBTMXAcpResults Results { get; } = new RFmxBTMXAcpResults();
-    }
-
-    public sealed class RFmxBTMXAcpResults
-    {
-        public Spectrum<float> Spectrum { get; set; } = new Spectrum<float>(0);
-
         public Spectrum<float> AbsolutePowerTrace { get; set; } = new Spectrum<float>(0);
-
-        public int FetchSpectrum(string selectorString, double timeout, ref Spectrum<float> spectrum)
-        {
-            spectrum = Spectrum.Copy();
-            return 0;
-        }
 
         public int FetchAbsolutePowerTrace(string selectorString, double timeout, ref Spectrum<float> absolutePowerTrace)
         {
             absolutePowerTrace = AbsolutePowerTrace.Copy();
             return 0;
         }
-    }
-
-    public sealed class RFmxBTMXFrequencyRange
-    {
-        public RFmxBTMXFrequencyRangeResults Results { get; } = new RFmxBTMXFrequencyRangeResults();
-    }
-
-    public sealed class RFmxBTMXFrequencyRangeResults
-    {
-        public Spectrum<float> Spectrum { get; set; } = new Spectrum<float>(0);
-
-        public int FetchSpectrum(string selectorString, double timeout, ref Spectrum<float> spectrum)
-        {
-            spectrum = Spectrum.Copy();
-            return 0;
-        }
-    }
-
-    public sealed class RFmxBTMXTwentydBBandwidth
-    {
-        public RFmxBTMXTwentydBBandwidthResults Results { get; } = new RFmxBTMXTwentydBBandwidthResults();
-    }
-
-    public sealed class RFmxBTMXTwentydBBandwidthResults
-    {
-        public Spectrum<float> Spectrum { get; set; } = new Spectrum<float>(0);
-
-        public int FetchSpectrum(string selectorString, double timeout, ref Spectrum<float> spectrum)
-        {
-            spectrum = Spectrum.Copy();
-            return 0;
-        }
-    }
-
-    public sealed class RFmxBTMXModAcc
-    {
-        public RFmxBTMXModAccResults Results { get; } = new RFmxBTMXModAccResults();
     }
 
     public sealed class RFmxBTMXModAccResults

@@ -100,30 +100,16 @@ namespace NationalInstruments
         }
     }
 
-    /// <summary>A waveform of complex (IQ) samples.</summary>
+    /// <summary>A waveform of complex (IQ) samples. The stand-in keeps none: nothing reads them back.</summary>
     public sealed class ComplexWaveform<T>
     {
-        public ComplexWaveform(int sampleCount)
+        private ComplexWaveform()
         {
-            Samples = new Buffer<T>(new T[sampleCount]);
         }
 
-        private ComplexWaveform(Buffer<T> samples)
-        {
-            Samples = samples;
-        }
-
-        public Buffer<T> Samples { get; }
-
-        public int SampleCount
-        {
-            get { return Samples.Count; }
-        }
-
-        /// <summary>Makes a waveform holding a copy of the given values.</summary>
         public static ComplexWaveform<T> FromArray1D(T[] data)
         {
-            return new ComplexWaveform<T>(new Buffer<T>((T[])data.Clone()));
+            return new ComplexWaveform<T>();
         }
     }
 
@@ -197,7 +183,6 @@ namespace NationalInstruments.DataInfrastructure
         public T this[int index]
         {
             get { return _data[index]; }
-            set { _data[index] = value; }
         }
 
         public int Count

@@ -29,10 +29,7 @@ namespace NationalInstruments.RFmx.InstrMX
 
         public RFmxInstrMX(string resourceName, string optionString)
         {
-            ResourceName = resourceName;
         }
-
-        public string ResourceName { get; }
 
         /// <summary>Throws for a signal this session does not know.</summary>
         public int GetSignalConfigurationState(string selectorString, RFmxInstrMXPersonalities personality, out RFmxInstrMXSignalConfigurationState signalConfigurationState, out ulong numberOfResults)
@@ -65,7 +62,7 @@ namespace NationalInstruments.RFmx.InstrMX
             RFmxBTMX signal;
             if (!BTSignals.TryGetValue(signalName, out signal))
             {
-                signal = new RFmxBTMX(signalName);
+                signal = new RFmxBTMX();
                 BTSignals.Add(signalName, signal);
             }
             return signal;

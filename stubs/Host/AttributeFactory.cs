@@ -10,7 +10,8 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
     /// <summary>
     /// Makes the host's attributes. Parameter names are those most callers use; several
     /// members keep a parameter under a caller's name although it holds the default value
-    /// (range, coercionRange, coercedToPacket, persisted).
+    /// (range, coercionRange, coercedToPacket, persisted). An attribute keeps its identifier,
+    /// selector keys, display name, tag and checkers; nothing reads the other arguments.
     /// </summary>
     public static class AttributeFactory
     {
@@ -41,7 +42,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             IValueFormatter formatter,
             bool saveToWorkspace)
         {
-            return Fill(new DoubleAttribute(range), accessMode, updateBehavior, administrativeID, instrumentSelectorIDs, name, tag, folder, visibility, unitsChecker, rangeChecker, formatter);
+            return Fill(new DoubleAttribute(range), administrativeID, instrumentSelectorIDs, name, tag, visibility, unitsChecker, rangeChecker, formatter);
         }
 
         public static DoubleAttribute CreateDoubleAttribute(
@@ -62,7 +63,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             DoubleFormattingMode formattingMode,
             bool saveToWorkspace)
         {
-            return Fill(new DoubleAttribute(coercionRange), driverAttributeAccess, updateBehavior, attributeID, selectorString, description, attributeTag, folderName, stateChecker, unitsChecker, rangeChecker, new PrecisionValueFormatter(decimalPrecisionMaximum, formattingMode));
+            return Fill(new DoubleAttribute(coercionRange), attributeID, selectorString, description, attributeTag, stateChecker, unitsChecker, rangeChecker, new PrecisionValueFormatter(decimalPrecisionMaximum, formattingMode));
         }
 
         public static IntegerAttribute CreateIntegerAttribute(
@@ -81,7 +82,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             IRangeChecker rangeChecker,
             bool isHardware)
         {
-            return Fill(new IntegerAttribute(defaultValue), accessibility, updateBehavior, attributeIdentifier, supportedSignals, displayName, tag, folderTag, stateChecker, unitsChecker, rangeChecker, null);
+            return Fill(new IntegerAttribute(defaultValue), attributeIdentifier, supportedSignals, displayName, tag, stateChecker, unitsChecker, rangeChecker);
         }
 
         public static IntegerAttribute CreateIntegerAttribute(
@@ -101,7 +102,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             IValueFormatter formatter,
             bool isHardware)
         {
-            return Fill(new IntegerAttribute(defaultValue), accessibility, updateBehavior, attributeIdentifier, supportedSignals, displayName, tag, folderTag, stateChecker, unitsChecker, rangeChecker, formatter);
+            return Fill(new IntegerAttribute(defaultValue), attributeIdentifier, supportedSignals, displayName, tag, stateChecker, unitsChecker, rangeChecker, formatter);
         }
 
         /// <summary>
@@ -123,7 +124,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             IRangeChecker rangeChecker,
             bool dataHasError)
         {
-            return Fill(new IntegerAttribute(range), accessMode, updateBehavior, administrativeID, instrumentSelectorIDs, name, tag, folder, visibility, unitsChecker, rangeChecker, null);
+            return Fill(new IntegerAttribute(range), administrativeID, instrumentSelectorIDs, name, tag, visibility, unitsChecker, rangeChecker);
         }
 
         public static BooleanAttribute CreateBooleanAttribute(
@@ -140,7 +141,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             bool defaultValue,
             bool monotonic)
         {
-            return Fill(new BooleanAttribute(defaultValue), accessibility, updateBehavior, attributeIdentifier, supportedSignals, name, attributeTag, folderString, stateChecker, null, null, null);
+            return Fill(new BooleanAttribute(defaultValue), attributeIdentifier, supportedSignals, name, attributeTag, stateChecker);
         }
 
         /// <summary>
@@ -160,13 +161,13 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             bool coercedToPacket,
             bool monotonic)
         {
-            return Fill(new BooleanEnumAttribute(coercedToPacket), accessibility, updateBehavior, attributeIdentifier, supportedSignals, name, attributeTag, folderString, stateChecker, null, null, null);
+            return Fill(new BooleanEnumAttribute(coercedToPacket), attributeIdentifier, supportedSignals, name, attributeTag, stateChecker);
         }
 
         /// <summary>
         /// The enabled switch of a measurement; persisted is its default value.
         /// </summary>
-        public static MeasurementEnabledBooleanAttribute CreateMeasurementEnabledAttribute(
+        public static BooleanAttribute CreateMeasurementEnabledAttribute(
             AttributeAccess accessibility,
             UpdateBehavior updateBehavior,
             int attributeIdentifier,
@@ -180,7 +181,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             IStateChecker stateChecker,
             bool persisted)
         {
-            return Fill(new MeasurementEnabledBooleanAttribute(persisted, attributeIdentifierDriver), accessibility, updateBehavior, attributeIdentifier, supportedSignals, measurementName, attributeTag, folderString, stateChecker, null, null, null);
+            return Fill(new BooleanAttribute(persisted), attributeIdentifier, supportedSignals, measurementName, attributeTag, stateChecker);
         }
 
         public static EnumAttribute<T> CreateEnumAttribute<T>(
@@ -199,7 +200,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             bool isHardware,
             bool isUIVisible)
         {
-            return Fill(new EnumAttribute<T>(valueList, defaultValue), accessibility, updateBehavior, attributeIdentifier, supportedSignals, displayName, tag, folderTag, stateChecker, null, null, null);
+            return Fill(new EnumAttribute<T>(valueList, defaultValue), attributeIdentifier, supportedSignals, displayName, tag, stateChecker);
         }
 
         public static EnumAttribute<T> CreateEnumAttribute<T>(
@@ -217,7 +218,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             T defaultValue,
             bool dataHasError)
         {
-            return Fill(new EnumAttribute<T>(valueDescriptionMapping, defaultValue), accessMode, updateBehavior, administrativeID, instrumentSelectorIDs, name, tag, folder, visibility, null, null, null);
+            return Fill(new EnumAttribute<T>(valueDescriptionMapping, defaultValue), administrativeID, instrumentSelectorIDs, name, tag, visibility);
         }
 
         public static StringAttribute CreateStringAttribute(
@@ -234,7 +235,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             string defaultValue,
             bool saveToWorkspace)
         {
-            return Fill(new StringAttribute(defaultValue), accessMode, updateBehavior, administrativeID, instrumentSelectorIDs, name, tag, folder, visibility, null, null, null);
+            return Fill(new StringAttribute(defaultValue), administrativeID, instrumentSelectorIDs, name, tag, visibility);
         }
 
         /// <summary>
@@ -242,14 +243,13 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
         /// </summary>
         public static DoubleAttribute CreateReferenceLevelInDbmUnitAttribute(IDictionary<string, int> instrumentSelectorIDs, string tag, string folder, int administrativeID)
         {
-            return Fill(new DoubleAttribute(0), AttributeAccess.ReadWrite, UpdateBehavior.NoSideEffects | UpdateBehavior.InvalidatesConfiguration, administrativeID, instrumentSelectorIDs, "Reference Level (dBm)", tag, folder, new DefaultStateChecker(), new DefaultMetricUnitsChecker(Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(), new PowerLevelFormatter());
+            return Fill(new DoubleAttribute(0), administrativeID, instrumentSelectorIDs, "Reference Level (dBm)", tag, new DefaultStateChecker(), new DefaultMetricUnitsChecker(Units.DecibelMilliwatts), new DefaultDoubleRangeChecker(), new PowerLevelFormatter());
         }
 
         /// <summary>
-        /// The trigger type (values of RFmxTriggerType). The identifiers of the digital edge and
-        /// IQ power edge source attributes are kept with it.
+        /// The trigger type (values of RFmxTriggerType).
         /// </summary>
-        public static TriggerTypeAttribute CreateTriggerTypeAttribute(int administrativeID, IDictionary<string, int> instrumentSelectorIDs, string tag, string folder, long defaultValue, int digitalEdgeSourceIdentifier, int iqPowerEdgeSourceIdentifier)
+        public static EnumAttribute<long> CreateTriggerTypeAttribute(int administrativeID, IDictionary<string, int> instrumentSelectorIDs, string tag, string folder, long defaultValue, int digitalEdgeSourceIdentifier, int iqPowerEdgeSourceIdentifier)
         {
             var valueMap = new Dictionary<long, string>
             {
@@ -258,26 +258,25 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
                 { (long)RFmxTriggerType.IQPowerEdge, "IQ Power Edge" },
                 { (long)RFmxTriggerType.Software, "Software" }
             };
-            var attribute = new TriggerTypeAttribute(valueMap, defaultValue, digitalEdgeSourceIdentifier, iqPowerEdgeSourceIdentifier);
-            return Fill(attribute, AttributeAccess.ReadWrite, UpdateBehavior.NoSideEffects | UpdateBehavior.InvalidatesConfiguration, administrativeID, instrumentSelectorIDs, "Type", tag, folder, new DefaultStateChecker(), null, null, null);
+            return Fill(new EnumAttribute<long>(valueMap, defaultValue), administrativeID, instrumentSelectorIDs, "Type", tag, new DefaultStateChecker());
         }
 
         public static ActionAttribute CreateAutoLevelActionAttribute(string tag, Action action)
         {
-            return Fill(new ActionAttribute(action), AttributeAccess.ReadWrite, UpdateBehavior.None, 0, new Dictionary<string, int>(), "Auto Level", tag, string.Empty, new DefaultStateChecker(), null, null, null);
+            return Fill(new ActionAttribute(action), 0, new Dictionary<string, int>(), "Auto Level", tag, new DefaultStateChecker());
         }
 
         public static DoubleAttribute CreateAutoLevelMeasurementIntervalAttribute(IDictionary<string, int> instrumentSelectorIDs, string tag, double defaultValue, IRangeChecker rangeChecker)
         {
-            return Fill(new DoubleAttribute(defaultValue), AttributeAccess.ReadWrite, UpdateBehavior.NoSideEffects, 0, instrumentSelectorIDs, "Measurement Interval", tag, string.Empty, new DefaultStateChecker(), new DefaultMetricUnitsChecker(Units.Seconds), rangeChecker, new SecondsFormatter());
+            return Fill(new DoubleAttribute(defaultValue), 0, instrumentSelectorIDs, "Measurement Interval", tag, new DefaultStateChecker(), new DefaultMetricUnitsChecker(Units.Seconds), rangeChecker, new SecondsFormatter());
         }
 
         public static AutoLevelAttribute CreateAutoLevelAttribute(string tag, IStateChecker stateChecker, IDoubleAttribute measurementIntervalAttribute)
         {
-            return Fill(new AutoLevelAttribute(measurementIntervalAttribute), AttributeAccess.ReadWrite, UpdateBehavior.NoSideEffects, 0, measurementIntervalAttribute.InstrumentSelectorIDs, "Auto Level", tag, string.Empty, stateChecker, null, null, null);
+            return Fill(new AutoLevelAttribute(measurementIntervalAttribute), 0, measurementIntervalAttribute.InstrumentSelectorIDs, "Auto Level", tag, stateChecker);
         }
 
-        public static AnalogWaveformAttribute CreateFloatWaveformAttribute(
+        public static SingleSelectorTraceAttribute<AnalogWaveform<float>> CreateFloatWaveformAttribute(
             AttributeAccess accessMode,
             UpdateBehavior updateBehavior,
             int administrativeID,
@@ -291,12 +290,10 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             IUnitsChecker unitsChecker,
             Units xUnit)
         {
-            var attribute = Fill(new AnalogWaveformAttribute(fetchAnalogWaveformDelegate), accessMode, updateBehavior, administrativeID, instrumentSelectorIDs, name, tag, folder, visibility, unitsChecker, null, null);
-            attribute.XUnits = xUnit;
-            return attribute;
+            return Fill(new SingleSelectorTraceAttribute<AnalogWaveform<float>>(fetchAnalogWaveformDelegate.Invoke), administrativeID, instrumentSelectorIDs, name, tag, visibility, unitsChecker);
         }
 
-        public static AnalogWaveformAttribute CreateFloatWaveformAttribute(
+        public static SingleSelectorTraceAttribute<AnalogWaveform<float>> CreateFloatWaveformAttribute(
             AttributeAccess accessMode,
             UpdateBehavior updateBehavior,
             int teardownIndex,
@@ -311,12 +308,10 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             Units xUnit,
             double xIncrement)
         {
-            var attribute = Fill(new AnalogWaveformAttribute(fetchAnalogWaveformDelegate), accessMode, updateBehavior, teardownIndex, instrumentSelectorIDs, name, tag, string.Empty, visibility, unitsChecker, null, null);
-            attribute.XUnits = xUnit;
-            return attribute;
+            return Fill(new SingleSelectorTraceAttribute<AnalogWaveform<float>>(fetchAnalogWaveformDelegate.Invoke), teardownIndex, instrumentSelectorIDs, name, tag, visibility, unitsChecker);
         }
 
-        public static PointWaveformAttribute CreatePointWaveformAttribute(
+        public static SingleSelectorTraceAttribute<PointWaveform> CreatePointWaveformAttribute(
             AttributeAccess accessMode,
             UpdateBehavior updateBehavior,
             int teardownIndex,
@@ -330,12 +325,10 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             Units xUnit,
             IUnitsChecker unitsChecker)
         {
-            var attribute = Fill(new PointWaveformAttribute(fetchPointTraceDelegate), accessMode, updateBehavior, teardownIndex, instrumentSelectorIDs, name, tag, string.Empty, visibility, unitsChecker, null, null);
-            attribute.XUnits = xUnit;
-            return attribute;
+            return Fill(new SingleSelectorTraceAttribute<PointWaveform>(fetchPointTraceDelegate.Invoke), teardownIndex, instrumentSelectorIDs, name, tag, visibility, unitsChecker);
         }
 
-        public static ComplexSingleArrayAttribute CreateComplexSingleArrayAttribute(
+        public static SelectorArrayTraceAttribute<IEnumerable<GenericWaveform<ComplexSingle>>> CreateComplexSingleArrayAttribute(
             AttributeAccess accessMode,
             UpdateBehavior updateBehavior,
             int teardownIndex,
@@ -350,10 +343,10 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             IUnitsChecker unitsChecker,
             IEnumerable<string> traceNames)
         {
-            return Fill(new ComplexSingleArrayAttribute(selectorStringsBuilder, fetchComplexTraceArrayDelegate), accessMode, updateBehavior, teardownIndex, instrumentSelectorIDs, name, tag, string.Empty, visibility, unitsChecker, null, null);
+            return Fill(new SelectorArrayTraceAttribute<IEnumerable<GenericWaveform<ComplexSingle>>>(selectorStringsBuilder, fetchComplexTraceArrayDelegate.Invoke), teardownIndex, instrumentSelectorIDs, name, tag, visibility, unitsChecker);
         }
 
-        public static SpectrumAttribute CreateFloatSpectrumAttribute(
+        public static SingleSelectorTraceAttribute<Spectrum<float>> CreateFloatSpectrumAttribute(
             AttributeAccess driverAttributeAccess,
             UpdateBehavior updateBehavior,
             int attributeID,
@@ -366,12 +359,10 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             FetchSpectrumDelegate fetchMethod,
             IUnitsChecker unitsChecker)
         {
-            var attribute = Fill(new SpectrumAttribute(fetchMethod), driverAttributeAccess, updateBehavior, attributeID, selectorString, description, attributeTag, folderName, stateChecker, unitsChecker, null, null);
-            attribute.XUnits = Units.Hertz;
-            return attribute;
+            return Fill(new SingleSelectorTraceAttribute<Spectrum<float>>(fetchMethod.Invoke), attributeID, selectorString, description, attributeTag, stateChecker, unitsChecker);
         }
 
-        public static SpectrumArrayAttribute CreateFloatSpectrumArrayAttribute(
+        public static SelectorArrayTraceAttribute<Spectrum<float>[]> CreateFloatSpectrumArrayAttribute(
             AttributeAccess driverAttributeAccess,
             UpdateBehavior updateBehavior,
             int attributeID,
@@ -385,33 +376,25 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             FetchSpectrumArrayDelegate fetchMethod,
             IUnitsChecker unitsChecker)
         {
-            var attribute = Fill(new SpectrumArrayAttribute(selectorStringsBuilder, fetchMethod), driverAttributeAccess, updateBehavior, attributeID, selectorString, description, attributeTag, folderName, stateChecker, unitsChecker, null, null);
-            attribute.XUnits = Units.Hertz;
-            return attribute;
+            return Fill(new SelectorArrayTraceAttribute<Spectrum<float>[]>(selectorStringsBuilder, fetchMethod.Invoke), attributeID, selectorString, description, attributeTag, stateChecker, unitsChecker);
         }
 
-        internal static TAttribute Fill<TAttribute>(
+        private static TAttribute Fill<TAttribute>(
             TAttribute attribute,
-            AttributeAccess access,
-            UpdateBehavior updateBehavior,
             int identifier,
             IDictionary<string, int> instrumentSelectorIDs,
             string displayName,
             string tag,
-            string folder,
             IStateChecker stateChecker,
-            IUnitsChecker unitsChecker,
-            IRangeChecker rangeChecker,
-            IValueFormatter formatter)
+            IUnitsChecker unitsChecker = null,
+            IRangeChecker rangeChecker = null,
+            IValueFormatter formatter = null)
             where TAttribute : DriverAttribute
         {
-            attribute.Access = access;
-            attribute.UpdateBehavior = updateBehavior;
             attribute.Identifier = identifier;
             attribute.InstrumentSelectorIDs = instrumentSelectorIDs;
             attribute.DisplayName = displayName;
             attribute.Tag = tag;
-            attribute.Folder = folder;
             attribute.StateChecker = stateChecker;
             attribute.UnitsChecker = unitsChecker;
             attribute.RangeChecker = rangeChecker;

@@ -61,12 +61,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx
         /// </summary>
         IDictionary<string, int> InstrumentSelectorIDs { get; }
 
-        string Folder { get; }
-
-        AttributeAccess Access { get; }
-
-        UpdateBehavior UpdateBehavior { get; }
-
         IStateChecker StateChecker { get; }
 
         /// <summary>
@@ -128,12 +122,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
 
         public IDictionary<string, int> InstrumentSelectorIDs { get; internal set; } = new Dictionary<string, int>();
 
-        public string Folder { get; internal set; } = string.Empty;
-
-        public AttributeAccess Access { get; internal set; }
-
-        public UpdateBehavior UpdateBehavior { get; internal set; }
-
         public IStateChecker StateChecker { get; internal set; } = new DefaultStateChecker();
 
         public IUnitsChecker UnitsChecker { get; internal set; }
@@ -154,11 +142,8 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
 
         protected DriverAttribute(T defaultValue)
         {
-            DefaultValue = defaultValue;
             _currentValue = defaultValue;
         }
-
-        public T DefaultValue { get; }
 
         public T CurrentValue
         {
@@ -218,23 +203,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
         }
     }
 
-    /// <summary>
-    /// The switch that enables a measurement.
-    /// </summary>
-    public class MeasurementEnabledBooleanAttribute : BooleanAttribute
-    {
-        public MeasurementEnabledBooleanAttribute(bool defaultValue, int driverAttributeIdentifier)
-            : base(defaultValue)
-        {
-            DriverAttributeIdentifier = driverAttributeIdentifier;
-        }
-
-        /// <summary>
-        /// The second identifier the factory was given.
-        /// </summary>
-        public int DriverAttributeIdentifier { get; }
-    }
-
     public class EnumAttribute<T> : DriverAttribute<T>, IEnumAttribute<T>
     {
         public EnumAttribute(IDictionary<T, string> valueMap, T defaultValue)
@@ -244,24 +212,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
         }
 
         public IDictionary<T, string> ValueMap { get; }
-    }
-
-    /// <summary>
-    /// The trigger type (values of RFmxTriggerType), with the identifiers of the digital edge and
-    /// IQ power edge source attributes.
-    /// </summary>
-    public class TriggerTypeAttribute : EnumAttribute<long>
-    {
-        public TriggerTypeAttribute(IDictionary<long, string> valueMap, long defaultValue, int digitalEdgeSourceIdentifier, int iqPowerEdgeSourceIdentifier)
-            : base(valueMap, defaultValue)
-        {
-            DigitalEdgeSourceIdentifier = digitalEdgeSourceIdentifier;
-            IQPowerEdgeSourceIdentifier = iqPowerEdgeSourceIdentifier;
-        }
-
-        public int DigitalEdgeSourceIdentifier { get; }
-
-        public int IQPowerEdgeSourceIdentifier { get; }
     }
 
     public class StringAttribute : DriverAttribute<string>
@@ -336,7 +286,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
         {
             Tag = ForceTriggerAttributeTag;
             DisplayName = "Force Trigger";
-            Access = AttributeAccess.ReadWrite;
             StateChecker = new TriggerEnabledStateChecker(triggerTypeAttributeTag);
         }
     }

@@ -189,22 +189,13 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
 namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
 {
     /// <summary>
-    /// Base of a measurement; keeps what the mode hands in.
+    /// Base of a measurement.
     /// </summary>
     public abstract class BaseMeasurement : IMeasurement
     {
         protected BaseMeasurement(IEnumerable<IDriverAttribute> modeAttributes, IMarkerCollection modeMarkerCollection, AttributeCreationInfo attributeCreationInfo)
         {
-            ModeAttributes = modeAttributes;
-            ModeMarkerCollection = modeMarkerCollection;
-            AttributeCreationInfo = attributeCreationInfo;
         }
-
-        public IEnumerable<IDriverAttribute> ModeAttributes { get; }
-
-        public IMarkerCollection ModeMarkerCollection { get; }
-
-        public AttributeCreationInfo AttributeCreationInfo { get; }
 
         public abstract string Name { get; }
 
@@ -238,17 +229,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
     /// </summary>
     public abstract class BaseMeasurementResultsFormatter
     {
-        /// <summary>
-        /// "Display name: value", the value through the result's formatter and units where it
-        /// has them.
-        /// </summary>
-        public virtual string FormatResult(IDriverAttribute result, IEnumerable<IDriverAttribute> attributes)
-        {
-            string value = result.Formatter != null
-                ? result.Formatter.Format(Convert.ToDouble(result.Value), result.UnitsChecker?.GetUnits(attributes) ?? Units.None)
-                : Convert.ToString(result.Value, System.Globalization.CultureInfo.InvariantCulture);
-            return result.DisplayName + ": " + value;
-        }
     }
 
     /// <summary>
@@ -277,17 +257,14 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
     }
 
     /// <summary>
-    /// An enum setting with its supported values and their names.
+    /// An enum setting. Its supported values are given, not kept: nothing reads them.
     /// </summary>
     public class RFmxEnumAttributeInfo : RFmxAttributeInfo
     {
         public RFmxEnumAttributeInfo(int attributeIdentifier, string signalSpecifier, string tag, IDictionary<long, string> supportedEnumValuePairs)
             : base(attributeIdentifier, signalSpecifier, tag)
         {
-            SupportedEnumValuePairs = supportedEnumValuePairs;
         }
-
-        public IDictionary<long, string> SupportedEnumValuePairs { get; }
     }
 
     public static class LimitedConfigurationChangeAttribute

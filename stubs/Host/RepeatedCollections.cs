@@ -12,8 +12,6 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
     public interface IRepeatedAttributeGroup
     {
         IEnumerable<IDriverAttribute> Attributes { get; }
-
-        IEnumerable<IRepeatedAttributesCollection> RepeatedAttributesCollections { get; }
     }
 
     /// <summary>
@@ -22,8 +20,6 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
     public interface IRepeatedAttributesCollection
     {
         IDriverAttribute NumberOfRepeatedAttributesIndicatorAttribute { get; }
-
-        IDriverAttribute OffsetIndexAttribute { get; }
 
         /// <summary>
         /// One instance per index from 0 to count - 1, each made once through the create
@@ -38,7 +34,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
 
         public static IRepeatedAttributesCollection CreateRepeatedAttributesCollection(IDriverAttribute numberOfRepeatedAttributesIndicatorAttribute, IDriverAttribute offsetIndexAttribute, CreateInstanceDelegate createInstanceMethod)
         {
-            return new RepeatedAttributesCollection(numberOfRepeatedAttributesIndicatorAttribute, offsetIndexAttribute, createInstanceMethod);
+            return new RepeatedAttributesCollection(numberOfRepeatedAttributesIndicatorAttribute, createInstanceMethod);
         }
 
         private sealed class RepeatedAttributesCollection : IRepeatedAttributesCollection
@@ -46,16 +42,13 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
             private readonly CreateInstanceDelegate _createInstance;
             private readonly List<IRepeatedAttributeGroup> _instances = new List<IRepeatedAttributeGroup>();
 
-            public RepeatedAttributesCollection(IDriverAttribute numberOfRepeatedAttributesIndicatorAttribute, IDriverAttribute offsetIndexAttribute, CreateInstanceDelegate createInstance)
+            public RepeatedAttributesCollection(IDriverAttribute numberOfRepeatedAttributesIndicatorAttribute, CreateInstanceDelegate createInstance)
             {
                 NumberOfRepeatedAttributesIndicatorAttribute = numberOfRepeatedAttributesIndicatorAttribute;
-                OffsetIndexAttribute = offsetIndexAttribute;
                 _createInstance = createInstance;
             }
 
             public IDriverAttribute NumberOfRepeatedAttributesIndicatorAttribute { get; }
-
-            public IDriverAttribute OffsetIndexAttribute { get; }
 
             public IList<IRepeatedAttributeGroup> Instances
             {
@@ -77,20 +70,17 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
     {
         public static IRepeatedAttributeGroup CreateRepeatedAttributeGroup(IEnumerable<IDriverAttribute> attributes, IEnumerable<IRepeatedAttributesCollection> repeatedAttributesCollections)
         {
-            return new RepeatedAttributeGroup(attributes, repeatedAttributesCollections);
+            return new RepeatedAttributeGroup(attributes);
         }
 
         private sealed class RepeatedAttributeGroup : IRepeatedAttributeGroup
         {
-            public RepeatedAttributeGroup(IEnumerable<IDriverAttribute> attributes, IEnumerable<IRepeatedAttributesCollection> repeatedAttributesCollections)
+            public RepeatedAttributeGroup(IEnumerable<IDriverAttribute> attributes)
             {
                 Attributes = attributes;
-                RepeatedAttributesCollections = repeatedAttributesCollections;
             }
 
             public IEnumerable<IDriverAttribute> Attributes { get; }
-
-            public IEnumerable<IRepeatedAttributesCollection> RepeatedAttributesCollections { get; }
         }
     }
 }

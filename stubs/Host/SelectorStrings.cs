@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using NationalInstruments.InstrumentFramework.RFSigAn;
+using NationalInstruments.RFmx.InstrMX;
 
 namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
 {
@@ -22,21 +23,12 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
         }
 
         /// <summary>
-        /// The two selector strings joined with "/" (either alone when the other is empty).
+        /// The two selector strings joined with "/" (either alone when the other is empty), as
+        /// the driver joins them.
         /// </summary>
         public static string AppendSelectorString(string selectorString, string selectorStringToAppend)
         {
-            if (string.IsNullOrEmpty(selectorStringToAppend))
-            {
-                return selectorString;
-            }
-
-            if (string.IsNullOrEmpty(selectorString))
-            {
-                return selectorStringToAppend;
-            }
-
-            return selectorString + "/" + selectorStringToAppend;
+            return Selector.Append(selectorString, selectorStringToAppend);
         }
 
         /// <summary>

@@ -265,20 +265,16 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
 
         string Identifier { get; }
 
-        ViewModelAttributeListCreatorDelegate ListCreator { get; }
-
         bool IsPersonalityItem { get; }
 
         IEnumerable<IViewModelAttribute> CreateList();
-
-        IEnumerable<IViewModelAttribute> CreateSummary();
     }
 
     public static class InstrumentPanelsTierTwoListItemFactory
     {
         public static IInstrumentPanelsTierTwoListItem CreateInstrumentPanelsTierTwoListItem(string title, string identifier, ViewModelAttributeListCreatorDelegate listCreator)
         {
-            return CreateInstrumentPanelsTierTwoListItem(title, identifier, listCreator, Enumerable.Empty<IViewModelAttribute>, false);
+            return CreateInstrumentPanelsTierTwoListItem(title, identifier, listCreator, null, false);
         }
 
         public static IInstrumentPanelsTierTwoListItem CreateInstrumentPanelsTierTwoListItem(string title, string identifier, ViewModelAttributeListCreatorDelegate listCreator, Func<IEnumerable<IViewModelAttribute>> summaryCreator, bool isPersonalityItem)
@@ -288,7 +284,6 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
                 Title = title,
                 Identifier = identifier,
                 ListCreator = listCreator,
-                SummaryCreator = summaryCreator,
                 IsPersonalityItem = isPersonalityItem
             };
         }
@@ -301,18 +296,11 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
 
             public ViewModelAttributeListCreatorDelegate ListCreator { get; set; }
 
-            public Func<IEnumerable<IViewModelAttribute>> SummaryCreator { get; set; }
-
             public bool IsPersonalityItem { get; set; }
 
             public IEnumerable<IViewModelAttribute> CreateList()
             {
                 return ListCreator();
-            }
-
-            public IEnumerable<IViewModelAttribute> CreateSummary()
-            {
-                return SummaryCreator();
             }
         }
     }
@@ -365,11 +353,8 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
 
         protected BaseRFSigAnModeSettingsPanel(RFmxAttributeInfo selectedPortAttributeInfo, RFmxAttributeInfo deembeddingFilePathAttributeInfo)
         {
-            SelectedPortAttributeInfo = selectedPortAttributeInfo;
             DeembeddingFilePathAttributeInfo = deembeddingFilePathAttributeInfo;
         }
-
-        public RFmxAttributeInfo SelectedPortAttributeInfo { get; }
 
         public RFmxAttributeInfo DeembeddingFilePathAttributeInfo { get; }
 

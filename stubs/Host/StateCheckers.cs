@@ -238,7 +238,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
     public enum LogicalOperation
     {
         And,
-        AND = And,
         Or,
         OR = Or
     }

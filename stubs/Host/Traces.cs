@@ -12,13 +12,11 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
 {
     public enum PlotType
     {
-        LINE,
         SCATTER_WITH_LINE
     }
 
     public enum AxisType
     {
-        DEFAULT,
         BLOCK
     }
 
@@ -34,8 +32,6 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
 
         IEnumerable<IDriverAttribute> DataAttributes { get; }
 
-        IEnumerable<IDriverAttribute> AttributesDeterminingAvailability { get; }
-
         /// <summary>
         /// True while every availability attribute is a boolean attribute that is on.
         /// </summary>
@@ -50,30 +46,21 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
 
     public class MeasurementTrace : ITrace
     {
-        public string Identifier { get; internal set; }
+        internal MeasurementTrace(string identifier, string label, IEnumerable<IDriverAttribute> attributesDeterminingAvailability, params IDriverAttribute[] dataAttributes)
+        {
+            Identifier = identifier;
+            Label = label;
+            AttributesDeterminingAvailability = attributesDeterminingAvailability;
+            DataAttributes = dataAttributes;
+        }
 
-        public string Label { get; internal set; }
+        public string Identifier { get; }
 
-        public string TraceTypeTag { get; internal set; }
+        public string Label { get; }
 
-        public string YAxisLabel { get; internal set; }
+        public IEnumerable<IDriverAttribute> DataAttributes { get; }
 
-        public PlotType PlotType { get; internal set; }
-
-        public AxisType AxisType { get; internal set; }
-
-        public bool IsVisible { get; internal set; } = true;
-
-        public IMarkerCollection MarkerCollection { get; internal set; }
-
-        public IEnumerable<IDriverAttribute> DataAttributes { get; internal set; }
-
-        /// <summary>
-        /// Settings the trace is drawn against (centre frequency, reference level), where given.
-        /// </summary>
-        public IEnumerable<IDriverAttribute> ReferenceAttributes { get; internal set; } = Enumerable.Empty<IDriverAttribute>();
-
-        public IEnumerable<IDriverAttribute> AttributesDeterminingAvailability { get; internal set; }
+        public IEnumerable<IDriverAttribute> AttributesDeterminingAvailability { get; }
 
         public bool IsAvailable
         {
@@ -95,6 +82,10 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
         }
     }
 
+    /// <summary>
+    /// Makes the traces. A trace keeps its identifier, label, data and availability attributes;
+    /// nothing reads the other arguments.
+    /// </summary>
     public static class TraceFactory
     {
         public static ITrace CreateAnalogPowerTrace(
@@ -108,17 +99,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
             string traceTypeTag,
             string administrativeID)
         {
-            return new MeasurementTrace
-            {
-                DataAttributes = new[] { analogWaveformAttribute },
-                ReferenceAttributes = new[] { referenceLevelAttribute },
-                AttributesDeterminingAvailability = attributesDeterminingTraceAvailability,
-                IsVisible = isVisible,
-                MarkerCollection = markerCollection,
-                Label = traceLabel,
-                TraceTypeTag = traceTypeTag,
-                Identifier = administrativeID
-            };
+            return new MeasurementTrace(administrativeID, traceLabel, attributesDeterminingTraceAvailability, analogWaveformAttribute);
         }
 
         /// <summary>
@@ -137,15 +118,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
             string traceLabel,
             string traceColorAttributeName)
         {
-            return new MeasurementTrace
-            {
-                DataAttributes = new[] { spectrumAttribute, absolutePowerAttribute },
-                ReferenceAttributes = new[] { centerFrequencyAttribute, referenceLevelAttribute },
-                AttributesDeterminingAvailability = referenceLevelHeadroomAttribute,
-                MarkerCollection = markerCollection,
-                Label = traceLabel,
-                Identifier = traceColorAttributeName
-            };
+            return new MeasurementTrace(traceColorAttributeName, traceLabel, referenceLevelHeadroomAttribute, spectrumAttribute, absolutePowerAttribute);
         }
 
         public static ITrace CreateFrequencyRangeTrace(
@@ -156,14 +129,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
             string traceLabel,
             string administrativeID)
         {
-            return new MeasurementTrace
-            {
-                DataAttributes = new[] { spectrumAttribute },
-                ReferenceAttributes = new[] { centerFrequencyAttribute, referenceLevelAttribute },
-                AttributesDeterminingAvailability = attributesDeterminingTraceAvailability,
-                Label = traceLabel,
-                Identifier = administrativeID
-            };
+            return new MeasurementTrace(administrativeID, traceLabel, attributesDeterminingTraceAvailability, spectrumAttribute);
         }
 
         public static ITrace CreateTimeFrequencyPointTrace(
@@ -173,14 +139,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
             string traceTypeTag,
             string administrativeID)
         {
-            return new MeasurementTrace
-            {
-                DataAttributes = new[] { pointWaveformAttribute },
-                AttributesDeterminingAvailability = attributesDeterminingTraceAvailability,
-                Label = traceTitle,
-                TraceTypeTag = traceTypeTag,
-                Identifier = administrativeID
-            };
+            return new MeasurementTrace(administrativeID, traceTitle, attributesDeterminingTraceAvailability, pointWaveformAttribute);
         }
 
         public static ITrace CreateModAccFrequencyTrace(
@@ -189,13 +148,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
             string traceTitle,
             string administrativeID)
         {
-            return new MeasurementTrace
-            {
-                DataAttributes = new[] { analogWaveformAttribute },
-                AttributesDeterminingAvailability = attributesDeterminingTraceAvailability,
-                Label = traceTitle,
-                Identifier = administrativeID
-            };
+            return new MeasurementTrace(administrativeID, traceTitle, attributesDeterminingTraceAvailability, analogWaveformAttribute);
         }
 
         public static ITrace CreateModAccTrace(
@@ -206,7 +159,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
             string administrativeID,
             PlotType plotType)
         {
-            return CreateModAccTrace(analogWaveformAttribute, attributesDeterminingTraceAvailability, yAxisLabel, traceTitle, administrativeID, AxisType.DEFAULT, plotType);
+            return new MeasurementTrace(administrativeID, traceTitle, attributesDeterminingTraceAvailability, analogWaveformAttribute);
         }
 
         public static ITrace CreateModAccTrace(
@@ -218,16 +171,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
             AxisType axisType,
             PlotType plotType)
         {
-            return new MeasurementTrace
-            {
-                DataAttributes = new[] { analogWaveformAttribute },
-                AttributesDeterminingAvailability = attributesDeterminingTraceAvailability,
-                YAxisLabel = yAxisLabel,
-                Label = traceTitle,
-                Identifier = administrativeID,
-                AxisType = axisType,
-                PlotType = plotType
-            };
+            return CreateModAccTrace(analogWaveformAttribute, attributesDeterminingTraceAvailability, yAxisLabel, traceTitle, administrativeID, plotType);
         }
 
         public static ITrace CreateConstellationTrace(
@@ -236,13 +180,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigAn
             string traceTitle,
             string administrativeID)
         {
-            return new MeasurementTrace
-            {
-                DataAttributes = new[] { complexSingleArrayAttribute },
-                AttributesDeterminingAvailability = attributesDeterminingTraceAvailability,
-                Label = traceTitle,
-                Identifier = administrativeID
-            };
+            return new MeasurementTrace(administrativeID, traceTitle, attributesDeterminingTraceAvailability, complexSingleArrayAttribute);
         }
     }
 
@@ -322,27 +260,15 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
     {
         private TData _data;
 
-        /// <summary>
-        /// The units of the X axis, where given.
-        /// </summary>
-        public Units XUnits { get; internal set; }
-
         public override object Value
         {
             get { return _data; }
         }
 
-        public int Fetch(IDriverOperations driverOperations, double timeout, out TData data)
+        public int Fetch(IDriverOperations driverOperations, double timeout, out object data)
         {
-            int status = FetchData(driverOperations, timeout, out data);
-            _data = data;
-            return status;
-        }
-
-        int ITraceAttribute.Fetch(IDriverOperations driverOperations, double timeout, out object data)
-        {
-            int status = Fetch(driverOperations, timeout, out TData typedData);
-            data = typedData;
+            int status = FetchData(driverOperations, timeout, out _data);
+            data = _data;
             return status;
         }
 
@@ -364,87 +290,46 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
         protected abstract int FetchData(IDriverOperations driverOperations, double timeout, out TData data);
     }
 
-    public class AnalogWaveformAttribute : TraceAttribute<AnalogWaveform<float>>
+    /// <summary>
+    /// Fetched with the one selector string of its own selector keys (waveforms, spectra, points).
+    /// </summary>
+    public class SingleSelectorTraceAttribute<TData> : TraceAttribute<TData>
     {
-        public AnalogWaveformAttribute(AttributeFactory.FetchAnalogWaveformDelegate fetchDelegate)
+        public delegate int FetchDelegate(IDriverOperations driverOperations, string selectorString, double timeout, ref TData data);
+
+        private readonly FetchDelegate _fetch;
+
+        public SingleSelectorTraceAttribute(FetchDelegate fetch)
         {
-            FetchDelegate = fetchDelegate;
+            _fetch = fetch;
         }
 
-        public AttributeFactory.FetchAnalogWaveformDelegate FetchDelegate { get; }
-
-        protected override int FetchData(IDriverOperations driverOperations, double timeout, out AnalogWaveform<float> data)
+        protected override int FetchData(IDriverOperations driverOperations, double timeout, out TData data)
         {
-            data = null;
-            return FetchDelegate(driverOperations, BuildSelectorString(driverOperations), timeout, ref data);
+            data = default(TData);
+            return _fetch(driverOperations, BuildSelectorString(driverOperations), timeout, ref data);
         }
     }
 
-    public class SpectrumAttribute : TraceAttribute<Spectrum<float>>
+    /// <summary>
+    /// Fetched with the selector strings its builder makes (spectrum segments, constellations).
+    /// </summary>
+    public class SelectorArrayTraceAttribute<TData> : TraceAttribute<TData>
     {
-        public SpectrumAttribute(AttributeFactory.FetchSpectrumDelegate fetchDelegate)
+        public delegate int FetchDelegate(IDriverOperations driverOperations, string[] selectorStrings, double timeout, out TData data);
+
+        private readonly ISelectorStringsBuilder _selectorStringsBuilder;
+        private readonly FetchDelegate _fetch;
+
+        public SelectorArrayTraceAttribute(ISelectorStringsBuilder selectorStringsBuilder, FetchDelegate fetch)
         {
-            FetchDelegate = fetchDelegate;
+            _selectorStringsBuilder = selectorStringsBuilder;
+            _fetch = fetch;
         }
 
-        public AttributeFactory.FetchSpectrumDelegate FetchDelegate { get; }
-
-        protected override int FetchData(IDriverOperations driverOperations, double timeout, out Spectrum<float> data)
+        protected override int FetchData(IDriverOperations driverOperations, double timeout, out TData data)
         {
-            data = null;
-            return FetchDelegate(driverOperations, BuildSelectorString(driverOperations), timeout, ref data);
-        }
-    }
-
-    public class SpectrumArrayAttribute : TraceAttribute<Spectrum<float>[]>
-    {
-        public SpectrumArrayAttribute(ISelectorStringsBuilder selectorStringsBuilder, AttributeFactory.FetchSpectrumArrayDelegate fetchDelegate)
-        {
-            SelectorStringsBuilder = selectorStringsBuilder;
-            FetchDelegate = fetchDelegate;
-        }
-
-        public ISelectorStringsBuilder SelectorStringsBuilder { get; }
-
-        public AttributeFactory.FetchSpectrumArrayDelegate FetchDelegate { get; }
-
-        protected override int FetchData(IDriverOperations driverOperations, double timeout, out Spectrum<float>[] data)
-        {
-            return FetchDelegate(driverOperations, SelectorStringsBuilder.BuildSelectorStrings(driverOperations.ModeOperations), timeout, out data);
-        }
-    }
-
-    public class PointWaveformAttribute : TraceAttribute<PointWaveform>
-    {
-        public PointWaveformAttribute(AttributeFactory.FetchPointTraceDelegate fetchDelegate)
-        {
-            FetchDelegate = fetchDelegate;
-        }
-
-        public AttributeFactory.FetchPointTraceDelegate FetchDelegate { get; }
-
-        protected override int FetchData(IDriverOperations driverOperations, double timeout, out PointWaveform data)
-        {
-            data = null;
-            return FetchDelegate(driverOperations, BuildSelectorString(driverOperations), timeout, ref data);
-        }
-    }
-
-    public class ComplexSingleArrayAttribute : TraceAttribute<IEnumerable<GenericWaveform<ComplexSingle>>>
-    {
-        public ComplexSingleArrayAttribute(ISelectorStringsBuilder selectorStringsBuilder, AttributeFactory.FetchComplexTraceArrayDelegate fetchDelegate)
-        {
-            SelectorStringsBuilder = selectorStringsBuilder;
-            FetchDelegate = fetchDelegate;
-        }
-
-        public ISelectorStringsBuilder SelectorStringsBuilder { get; }
-
-        public AttributeFactory.FetchComplexTraceArrayDelegate FetchDelegate { get; }
-
-        protected override int FetchData(IDriverOperations driverOperations, double timeout, out IEnumerable<GenericWaveform<ComplexSingle>> data)
-        {
-            return FetchDelegate(driverOperations, SelectorStringsBuilder.BuildSelectorStrings(driverOperations.ModeOperations), timeout, out data);
+            return _fetch(driverOperations, _selectorStringsBuilder.BuildSelectorStrings(driverOperations.ModeOperations), timeout, out data);
         }
     }
 }
