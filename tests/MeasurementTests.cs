@@ -64,6 +64,8 @@ namespace BT.Tests
             Assert.Equal(new[] { 0, 1, 2, 3, 4 }, offsets.Instances.Select(offset => offset.Attributes.First().InstrumentSelectorIDs["BToffset"]));
             Assert.All(offsets.Instances[3].Attributes.Skip(1), result => Assert.Equal(3, result.InstrumentSelectorIDs["BToffsetResult"]));
             Assert.Same(p[AttributeTag.ACP_Results_ReferenceChannelPower], acp.PrimaryResultsAttributes.Single());
+            var reference = p[AttributeTag.ACP_Results_ReferenceChannelPower];
+            Assert.Equal("-12.50 dBm", reference.Formatter.Format(-12.5, reference.UnitsChecker.GetUnits(p.All)));
             p.Signal.Acp.Results.Spectrum = Spectrum(-50f, -40f);
             Assert.True(p.Trace(ConfigurationLexicon.ACPTrace).IsAvailable);
             var data = p.Fetch(ConfigurationLexicon.ACPTrace);

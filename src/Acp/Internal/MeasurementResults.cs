@@ -47,7 +47,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
                                                              isHardware: true,
                                                              isUIVisible: false));
 
-            // Reference channel power in dB, shown with the log formatter. The default NaN marks
+            // Reference channel power in dBm, shown with the log formatter. The default NaN marks
             // that no result exists yet, and the range is unbounded, so any finite or infinite
             // driver value is accepted. It is listed as a primary result in Measurement.
             results.Add(AttributeFactory.CreateDoubleAttribute(accessMode: AttributeAccess.ReadOnly,
@@ -65,7 +65,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
                                                                folder: _measurementFolder,
                                                                visibility: new MeasurementResultStateChecker(_measurementEnabledTag),
                                                                range: double.NaN,
-                                                               unitsChecker: new DefaultMetricUnitsChecker(Units.Decibels),
+                                                               unitsChecker: new DefaultMetricUnitsChecker(Units.DecibelMilliWatts),
                                                                rangeChecker: new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity),
                                                                formatter: new LogUnitsFormatter(),
                                                                saveToWorkspace: true));
