@@ -57,7 +57,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Internal
             // Trigger_Type attribute by its tag string, so that tag must match the trigger type
             // attribute registered below.
             RFmx.RFSigAn.TriggerTypeStateChecker triggerTypeIqPowerEdgeStateChecker = new RFmx.RFSigAn.TriggerTypeStateChecker(AttributeTag.Trigger_Type.ToString(), RFmx.RFSigAn.RFmxTriggerType.IQPowerEdge);
-            RFmx.RFSigAn.TriggerTypeStateChecker triggerTypeDigitalEdgeSateChecker = new RFmx.RFSigAn.TriggerTypeStateChecker(AttributeTag.Trigger_Type.ToString(), RFmx.RFSigAn.RFmxTriggerType.DigitalEdge);
+            RFmx.RFSigAn.TriggerTypeStateChecker triggerTypeDigitalEdgeStateChecker = new RFmx.RFSigAn.TriggerTypeStateChecker(AttributeTag.Trigger_Type.ToString(), RFmx.RFSigAn.RFmxTriggerType.DigitalEdge);
             // CTE settings use a VisibilityStateChecker over both conditions: the direction
             // finding mode must be Angle of Arrival or Angle of Departure, and the packet type
             // must be LE. One instance is shared by CTE Length, CTE Slot Duration and CTE Number
@@ -72,9 +72,9 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Internal
                     new PacketBasedVisibilityStateChecker(new PacketTypeEnum[]{ PacketTypeEnum.LE })
                 }
             );
-            // Despite its name, this checker limits visibility to the LE-CS packet type. The
-            // channel sounding settings below reuse it, and none of them is an auto-level control.
-            var autoLevelVisibilityStateChecker = new PacketBasedVisibilityStateChecker(new PacketTypeEnum[] { PacketTypeEnum.LECS });
+            // Limits visibility to the LE-CS packet type; the channel sounding settings below share
+            // it.
+            var channelSoundingVisibilityStateChecker = new PacketBasedVisibilityStateChecker(new PacketTypeEnum[] { PacketTypeEnum.LECS });
 
             // The three auto-level attributes must be built in this order because each depends on
             // the previous one. The measurement interval is created first so the auto-level
@@ -213,7 +213,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Internal
                     "Source",
                     AttributeTag.Trigger_DigitalEdge_Source.ToString(),
                     ModeFolder,
-                    triggerTypeDigitalEdgeSateChecker,
+                    triggerTypeDigitalEdgeStateChecker,
                     RFmx.RFSigAn.Constants.DigitalEdgeSourceValuesDictionary,
                     "PXI_Trig0",
                     true,
@@ -230,7 +230,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Internal
                     "Edge",
                     AttributeTag.Trigger_DigitalEdge_Edge.ToString(),
                     ModeFolder,
-                    triggerTypeDigitalEdgeSateChecker,
+                    triggerTypeDigitalEdgeStateChecker,
                     new Dictionary<long, string>
                     {
                         {(long) RFmx.RFSigAn.RFmxDigitalEdgeTriggerEdge.Rising,"Rising Edge"},
@@ -635,7 +635,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Internal
                     "Packet Format",
                     AttributeTag.Packet_ChannelSounding_PacketFormat.ToString(),
                     ModeFolder,
-                    autoLevelVisibilityStateChecker,
+                    channelSoundingVisibilityStateChecker,
                     new Dictionary<long, string>
                     {
                         { (long)PacketFormatEnum.SYNC, "SYNC"},
@@ -659,7 +659,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Internal
                     AttributeTag.Packet_ChannelSounding_SyncSequence.ToString(),
                     ModeFolder,
                     new RFmx.RFSigAn.CompositeStateChecker(
-                        autoLevelVisibilityStateChecker,
+                        channelSoundingVisibilityStateChecker,
                         new RFmx.RFSigAn.EnumValueBasedVisibilityStateChecker<long>(
                             AttributeTag.Packet_ChannelSounding_PacketFormat.ToString(),
                             (long)PacketFormatEnum.SYNC,
@@ -689,7 +689,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Internal
                     AttributeTag.Packet_ChannelSounding_PhaseMeasurementPeriod.ToString(),
                     ModeFolder,
                     new RFmx.RFSigAn.CompositeStateChecker(
-                        autoLevelVisibilityStateChecker,
+                        channelSoundingVisibilityStateChecker,
                         new RFmx.RFSigAn.EnumValueBasedVisibilityStateChecker<long>(
                             AttributeTag.Packet_ChannelSounding_PacketFormat.ToString(),
                             (long)PacketFormatEnum.TONE,
@@ -719,7 +719,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Internal
                     AttributeTag.Packet_ChannelSounding_ToneExtensionSlot.ToString(),
                     ModeFolder,
                     new RFmx.RFSigAn.CompositeStateChecker(
-                        autoLevelVisibilityStateChecker,
+                        channelSoundingVisibilityStateChecker,
                         new RFmx.RFSigAn.EnumValueBasedVisibilityStateChecker<long>(
                             AttributeTag.Packet_ChannelSounding_PacketFormat.ToString(),
                             (long)PacketFormatEnum.TONE,
