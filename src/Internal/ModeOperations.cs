@@ -337,13 +337,13 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Internal
             // Each segment spans 60% of the bin spacing and is centred on its bin. With a 1 MHz
             // increment, bin 3 runs from start + 2.7 MHz to start + 3.3 MHz, leaving gaps between
             // neighbours.
-            double scallops = 0.6 * freqIncr; //avoiding scalloping effect
+            double segmentWidth = 0.6 * freqIncr; //avoiding scalloping effect
             for (int i = 0; i < trace.SampleCount; i++)
             {
                 float[] dataArray = new[] { power[i], power[i] };
                 spectrums[i] = Spectrum<float>.FromArray1D(dataArray);
-                spectrums[i].StartFrequency = startFreq + i * freqIncr - scallops / 2.0f;
-                spectrums[i].FrequencyIncrement = scallops;
+                spectrums[i].StartFrequency = startFreq + i * freqIncr - segmentWidth / 2.0f;
+                spectrums[i].FrequencyIncrement = segmentWidth;
                 spectrums[i].ExtendedProperties.Add(PlotVisualSpecifierTag, plotVisualSpecifier);
             }
 
@@ -354,20 +354,19 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Internal
         {
             float[] x = null;
             float[] y = null;
-            int returnVal = 0;
 
-            returnVal = this.BT.ModAcc.Results.FetchDf1maxTrace(SelectorStringUtility.RemoveSignalSpecifierFromSelectorString(selectorString), timeout, ref x, ref y);
+            int returnVal = this.BT.ModAcc.Results.FetchDf1maxTrace(SelectorStringUtility.RemoveSignalSpecifierFromSelectorString(selectorString), timeout, ref x, ref y);
 
             // x and y are expected to be the same length. Indexing y with x's length throws if y
             // is shorter, and a null x after the fetch throws here too.
-            Point[] data2 = new Point[x.Length];
+            Point[] points = new Point[x.Length];
             for (int i = 0; i < x.Length; i++)
             {
-                data2[i].X = x[i];
-                data2[i].Y = y[i];
+                points[i].X = x[i];
+                points[i].Y = y[i];
             }
 
-            pointWaveform = new PointWaveform(Strings.Df1max, data2);
+            pointWaveform = new PointWaveform(Strings.Df1max, points);
             return returnVal;
         }
 
@@ -375,18 +374,17 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Internal
         {
             float[] x = null;
             float[] y = null;
-            int returnVal = 0;
 
-            returnVal = this.BT.ModAcc.Results.FetchDf2maxTrace(SelectorStringUtility.RemoveSignalSpecifierFromSelectorString(selectorString), timeout, ref x, ref y);
+            int returnVal = this.BT.ModAcc.Results.FetchDf2maxTrace(SelectorStringUtility.RemoveSignalSpecifierFromSelectorString(selectorString), timeout, ref x, ref y);
 
-            Point[] data2 = new Point[x.Length];
+            Point[] points = new Point[x.Length];
             for (int i = 0; i < x.Length; i++)
             {
-                data2[i].X = x[i];
-                data2[i].Y = y[i];
+                points[i].X = x[i];
+                points[i].Y = y[i];
             }
 
-            pointWaveform = new PointWaveform(Strings.Df2max, data2);
+            pointWaveform = new PointWaveform(Strings.Df2max, points);
             return returnVal;
         }
 
@@ -394,18 +392,17 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Internal
         {
             float[] x = null;
             float[] y = null;
-            int returnVal = 0;
 
-            returnVal = this.BT.ModAcc.Results.FetchFrequencyErrorTraceBR(SelectorStringUtility.RemoveSignalSpecifierFromSelectorString(selectorString), timeout, ref x, ref y);
+            int returnVal = this.BT.ModAcc.Results.FetchFrequencyErrorTraceBR(SelectorStringUtility.RemoveSignalSpecifierFromSelectorString(selectorString), timeout, ref x, ref y);
 
-            Point[] data2 = new Point[x.Length];
+            Point[] points = new Point[x.Length];
             for (int i = 0; i < x.Length; i++)
             {
-                data2[i].X = x[i];
-                data2[i].Y = y[i];
+                points[i].X = x[i];
+                points[i].Y = y[i];
             }
 
-            pointWaveform = new PointWaveform(Strings.FrequencyErrorBR, data2);
+            pointWaveform = new PointWaveform(Strings.FrequencyErrorBR, points);
             return returnVal;
         }
 
@@ -413,18 +410,17 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Internal
         {
             float[] x = null;
             float[] y = null;
-            int returnVal = 0;
 
-            returnVal = this.BT.ModAcc.Results.FetchFrequencyErrorTraceLE(SelectorStringUtility.RemoveSignalSpecifierFromSelectorString(selectorString), timeout, ref x, ref y);
+            int returnVal = this.BT.ModAcc.Results.FetchFrequencyErrorTraceLE(SelectorStringUtility.RemoveSignalSpecifierFromSelectorString(selectorString), timeout, ref x, ref y);
 
-            Point[] data2 = new Point[x.Length];
+            Point[] points = new Point[x.Length];
             for (int i = 0; i < x.Length; i++)
             {
-                data2[i].X = x[i];
-                data2[i].Y = y[i];
+                points[i].X = x[i];
+                points[i].Y = y[i];
             }
 
-            pointWaveform = new PointWaveform(Strings.FrequencyErrorLE, data2);
+            pointWaveform = new PointWaveform(Strings.FrequencyErrorLE, points);
             return returnVal;
         }
 
@@ -432,18 +428,17 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Internal
         {
             float[] x = null;
             float[] y = null;
-            int returnVal = 0;
 
-            returnVal = this.BT.ModAcc.Results.FetchFrequencyErrorWiPlusW0TraceEdr(SelectorStringUtility.RemoveSignalSpecifierFromSelectorString(selectorString), timeout, ref x, ref y);
+            int returnVal = this.BT.ModAcc.Results.FetchFrequencyErrorWiPlusW0TraceEdr(SelectorStringUtility.RemoveSignalSpecifierFromSelectorString(selectorString), timeout, ref x, ref y);
 
-            Point[] data2 = new Point[x.Length];
+            Point[] points = new Point[x.Length];
             for (int i = 0; i < x.Length; i++)
             {
-                data2[i].X = x[i];
-                data2[i].Y = y[i];
+                points[i].X = x[i];
+                points[i].Y = y[i];
             }
 
-            pointWaveform = new PointWaveform(Strings.FrequencyErrorWiPlusW0EDR, data2);
+            pointWaveform = new PointWaveform(Strings.FrequencyErrorWiPlusW0EDR, points);
             return returnVal;
         }
 
