@@ -147,7 +147,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT
     /// <inheritdoc/>
     public IEnumerable<IDriverAttribute> GetAttributesThatNeedToBeQueriedInErroredState(IDictionary<string, IDriverAttribute> modeAttributesByTag, IEnumerable<IDriverAttribute> attributes)
     {
-      return Internal.ModeAttributes.GetAttributesThatNeedTobeQueriedInErroredState(modeAttributesByTag, attributes);
+      return Internal.ModeAttributes.GetAttributesThatNeedToBeQueriedInErroredState(modeAttributesByTag, attributes);
     }
 
     /// <inheritdoc/>

@@ -792,7 +792,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Internal
         /// The attributes argument is not read. The result depends only on the fixed tag list and
         /// modeAttributesByTag.
         /// </summary>
-        public static IEnumerable<IDriverAttribute> GetAttributesThatNeedTobeQueriedInErroredState(
+        public static IEnumerable<IDriverAttribute> GetAttributesThatNeedToBeQueriedInErroredState(
             IDictionary<string, IDriverAttribute> modeAttributesByTag,
             IEnumerable<IDriverAttribute> attributes)
         {
