@@ -15,14 +15,14 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT
     /// Each list maps one standard to the packet types shown for it; a packet type missing from
     /// every list is never visible.
     /// </summary>
-    private static readonly IEnumerable<PacketTypeEnum> _bRPacketTypes = new List<PacketTypeEnum>{
+    private static readonly IEnumerable<PacketTypeEnum> _brPacketTypes = new List<PacketTypeEnum>{
                                                                                                     PacketTypeEnum.DM1,
                                                                                                     PacketTypeEnum.DM3,
                                                                                                     PacketTypeEnum.DM5,
                                                                                                     PacketTypeEnum.DH1,
                                                                                                     PacketTypeEnum.DH3,
                                                                                                     PacketTypeEnum.DH5 };
-    private static readonly IEnumerable<PacketTypeEnum> _eDRPacketTypes = new List<PacketTypeEnum> {
+    private static readonly IEnumerable<PacketTypeEnum> _edrPacketTypes = new List<PacketTypeEnum> {
                                                                                                       PacketTypeEnum.TWO_EV3,
                                                                                                       PacketTypeEnum.TWO_EV5,
                                                                                                       PacketTypeEnum.TWO_DH1,
@@ -33,10 +33,10 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT
                                                                                                       PacketTypeEnum.THREE_DH1,
                                                                                                       PacketTypeEnum.THREE_DH3,
                                                                                                       PacketTypeEnum.THREE_DH5 };
-    private static readonly IEnumerable<PacketTypeEnum> _lEPacketTypes = new List<PacketTypeEnum> {
+    private static readonly IEnumerable<PacketTypeEnum> _lePacketTypes = new List<PacketTypeEnum> {
                                                                                                     PacketTypeEnum.LE,
                                                                                                   };
-    private static readonly IEnumerable<PacketTypeEnum> _lECSPacketTypes = new List<PacketTypeEnum> {
+    private static readonly IEnumerable<PacketTypeEnum> _lecsPacketTypes = new List<PacketTypeEnum> {
                                                                                                     PacketTypeEnum.LECS,
                                                                                                   };
 
@@ -46,10 +46,10 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT
     /// </summary>
     private static readonly Dictionary<Standard, IEnumerable<PacketTypeEnum>> _packetTypesDictionary = new Dictionary<Standard, IEnumerable<PacketTypeEnum>>
                                                                       {
-                                                                        {Standard.BR, _bRPacketTypes},
-                                                                        {Standard.EDR, _eDRPacketTypes},
-                                                                        {Standard.LE, _lEPacketTypes},
-                                                                        {Standard.LECS, _lECSPacketTypes}
+                                                                        {Standard.BR, _brPacketTypes},
+                                                                        {Standard.EDR, _edrPacketTypes},
+                                                                        {Standard.LE, _lePacketTypes},
+                                                                        {Standard.LECS, _lecsPacketTypes}
                                                                       };
     #endregion
 
