@@ -70,7 +70,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
         {
             // Built lazily: the list is created only when the second-tier item asks for its
             // attributes.
-            ViewModelAttributeListCreatorDelegate viewModelAttributeLisCreator = () =>
+            ViewModelAttributeListCreatorDelegate viewModelAttributeListCreator = () =>
             {
                 List<IViewModelAttribute> attributeList = new List<IViewModelAttribute>();
                 attributeList.AddRange(tierTwoSettingsPanelBuilder.CreateGroupViewModelAttributes(attributeDictionary, _tier2GroupAttributesDictionary));
@@ -80,7 +80,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
 
             return new IInstrumentPanelsTierTwoListItem[]
             {
-                InstrumentPanelsTierTwoListItemFactory.CreateInstrumentPanelsTierTwoListItem(Strings.ACP, Measurement.MeasurementName, viewModelAttributeLisCreator)
+                InstrumentPanelsTierTwoListItemFactory.CreateInstrumentPanelsTierTwoListItem(Strings.ACP, Measurement.MeasurementName, viewModelAttributeListCreator)
             };
         }
     }
