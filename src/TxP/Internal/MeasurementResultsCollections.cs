@@ -30,7 +30,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal
             // the Index attribute selects among them.
             var collection = new List<IRepeatedAttributesCollection>();
 
-            // The count may be any non-negative int from 0 to 2147483647, and zero slots gives a
+            // The count may be any non-negative int from 0 to int.MaxValue, and zero slots gives a
             // collection with no instances. The count is selected per signal only, while the index
             // and the slot results are selected per signal and result.
             collection.Add(RepeatedAttributesCollectionFactory.CreateRepeatedAttributesCollection(
@@ -47,7 +47,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal
                     visibility: CreateMeasurementResultsForLEAndDirectionFindingModeBasedVisibilityStateChecker(),
                     range: 0,
                     unitsChecker: new DefaultMetricUnitsChecker(Units.None),
-                    rangeChecker: new Range(0, 2147483647),
+                    rangeChecker: new Range(0, int.MaxValue),
                     dataHasError: true),
                 AttributeFactory.CreateEnumAttribute<long>(
                     accessMode: AttributeAccess.Read,
@@ -79,11 +79,11 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal
         {
             // The index becomes the "TXPSlotResult" selector, so each instance reads the results
             // of its own slot.
-            var attribute = CreateSlotResults(index);
+            var attributes = CreateSlotResults(index);
             // Slot instances have no nested collections, so an empty list with zero capacity is
             // passed.
             var emptyNestedRepeatedAttributesCollections = new List<IRepeatedAttributesCollection>(0);
-            return RepeatedAttributeGroupFactory.CreateRepeatedAttributeGroup(attribute, emptyNestedRepeatedAttributesCollections);
+            return RepeatedAttributeGroupFactory.CreateRepeatedAttributeGroup(attributes, emptyNestedRepeatedAttributesCollections);
         }
 
         /// <summary>
@@ -158,8 +158,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.TxP.Internal
 
             // The composite checker combines all three conditions, so any single unmet condition
             // hides the attribute.
-            var visibilityStateChecker = new VisibilityStateChecker(stateCheckers);
-            return visibilityStateChecker;
+            return new VisibilityStateChecker(stateCheckers);
         }
     }
 }
