@@ -42,11 +42,10 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                 new StandardBasedPacketStateChecker(new [] { Standard.BR, Standard.LE }),
                 new PayloadBitPatternStateChecker(new [] {PayloadBitPattern.BTStandardDefined, PayloadBitPattern.BT11110000})
             });
-            // Differs from isDeltaFAvailable only in letter case, and C# treats the two names as
-            // distinct variables. This one is the BR/LE branch for the 10101010 payload. Among the
-            // entries, only the percentage above the df2max threshold uses it. The other df2
-            // values use isDeltaF2availableAll, which has no standard filter.
-            VisibilityStateChecker isDeltaFavailable = new VisibilityStateChecker(new IStateChecker[]
+            // The BR/LE branch for the 10101010 payload. Among the entries, only the percentage
+            // above the df2max threshold uses it. The other df2 values use isDeltaF2availableAll,
+            // which has no standard filter.
+            VisibilityStateChecker isDeltaF2availableBRLE = new VisibilityStateChecker(new IStateChecker[]
             {
                 measurementChecker,
                 new StandardBasedPacketStateChecker(new [] { Standard.BR, Standard.LE }),
@@ -61,7 +60,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
             });
             // Limited to BR with the 10101010 payload. It gates the BR initial frequency error and
             // the BR drift and drift-rate maxima.
-            VisibilityStateChecker is2deltaF2availableAll = new VisibilityStateChecker(new IStateChecker[]
+            VisibilityStateChecker isDeltaF2availableBR = new VisibilityStateChecker(new IStateChecker[]
             {
                 measurementChecker,
                 new StandardBasedPacketStateChecker(new [] { Standard.BR }),
@@ -70,7 +69,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
             // Depends only on the measurement checker and an EDR packet, with no payload
             // condition. The EDR frequency errors, the DEVM values, the RMS magnitude and phase
             // errors and the I/Q origin offset all share it.
-            VisibilityStateChecker isDeltaF2availableEDR = new VisibilityStateChecker(new IStateChecker[]
+            VisibilityStateChecker isEDRAvailable = new VisibilityStateChecker(new IStateChecker[]
             {
                 measurementChecker,
                 new StandardBasedPacketStateChecker(new [] { Standard.EDR })
@@ -78,7 +77,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
             // Depends only on the measurement checker and an LE packet. It is used directly by the
             // LE drift results and, through Or combinations, by the LE frequency-error,
             // clock-drift and preamble-start results.
-            VisibilityStateChecker isDeltaF2availableLE = new VisibilityStateChecker(new IStateChecker[]
+            VisibilityStateChecker isLEAvailable = new VisibilityStateChecker(new IStateChecker[]
             {
                 measurementChecker,
                 new StandardBasedPacketStateChecker(new [] { Standard.LE })
@@ -87,7 +86,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
             // through isDeltaMaxAvailable and isQualityFactorAvailable, which add packet-format
             // and sync-sequence conditions on top of it. Changing it therefore changes both of
             // those.
-            CompositeStateChecker isDevmAvailable = new CompositeStateChecker(
+            CompositeStateChecker isLECSAvailable = new CompositeStateChecker(
                 measurementChecker,
                 new StandardBasedPacketStateChecker(new[] { Standard.LECS }));
             // Narrows the LECS condition to the RTT participant, reflector and leader packet
@@ -95,7 +94,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
             // long and compares the raw attribute value. An enum member added to the format but
             // not listed here keeps these results hidden.
             var isDeltaMaxAvailable = new CompositeStateChecker(
-                isDevmAvailable,
+                isLECSAvailable,
                 new EnumValueBasedVisibilityStateChecker<long>(
                     AttributeTag.Packet_ChannelSounding_PacketFormat.ToString(),
                     new long[] { (Int64)ChannelSoundingPacketFormat.RTTParticipant, (Int64)ChannelSoundingPacketFormat.RTTReflector, (Int64)ChannelSoundingPacketFormat.RTTLeader }
@@ -349,7 +348,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "Percentage of Symbols above df2max Threshold",
                     AttributeTag.ModAcc_Results_dfPercentageofSymbolsabovedf2maxThreshold.ToString(),
                     _measurementFolder,
-                    isDeltaFavailable,
+                    isDeltaF2availableBRLE,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Percent),
                     new DefaultDoubleRangeChecker(),
@@ -370,7 +369,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "BR Initial Frequency Error Maximum",
                     AttributeTag.ModAcc_Results_FrequencyError_BR_InitialFrequencyErrorMaximum.ToString(),
                     _measurementFolder,
-                    is2deltaF2availableAll,
+                    isDeltaF2availableBR,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Hertz),
                     new DefaultDoubleRangeChecker(),
@@ -390,7 +389,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "BR Peak Frequency Drift Maximum",
                     AttributeTag.ModAcc_Results_FrequencyError_BR_PeakFrequencyDriftMaximum.ToString(),
                     _measurementFolder,
-                    is2deltaF2availableAll,
+                    isDeltaF2availableBR,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Hertz),
                     new DefaultDoubleRangeChecker(),
@@ -410,7 +409,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "BR Peak Frequency Drift Rate Maximum",
                     AttributeTag.ModAcc_Results_FrequencyError_BR_PeakFrequencyDriftRateMaximum.ToString(),
                     _measurementFolder,
-                    is2deltaF2availableAll,
+                    isDeltaF2availableBR,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Hertz),
                     new DefaultDoubleRangeChecker(),
@@ -430,7 +429,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "EDR Header Frequency Error wi Maximum",
                     AttributeTag.ModAcc_Results_FrequencyError_EDR_HeaderFrequencyErrorwiMaximum.ToString(),
                     _measurementFolder,
-                    isDeltaF2availableEDR,
+                    isEDRAvailable,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Hertz),
                     new DefaultDoubleRangeChecker(),
@@ -450,7 +449,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "EDR Peak Frequency Error wi+w0 Maximum",
                     AttributeTag.ModAcc_Results_FrequencyError_EDR_PeakFrequencyErrorwiw0Maximum.ToString(),
                     _measurementFolder,
-                    isDeltaF2availableEDR,
+                    isEDRAvailable,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Hertz),
                     new DefaultDoubleRangeChecker(),
@@ -470,7 +469,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "EDR Peak Frequency Error w0 Maximum",
                     AttributeTag.ModAcc_Results_FrequencyError_EDR_PeakFrequencyErrorw0Maximum.ToString(),
                     _measurementFolder,
-                    isDeltaF2availableEDR,
+                    isEDRAvailable,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Hertz),
                     new DefaultDoubleRangeChecker(),
@@ -490,7 +489,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "LE Initial Frequency Error Maximum",
                     AttributeTag.ModAcc_Results_FrequencyError_LE_InitialFrequencyErrorMaximum.ToString(),
                     _measurementFolder,
-                    new VisibilityStateChecker(new IStateChecker[] {isDeltaF2availableLE, isDeltaMaxAvailable}, LogicalOperation.Or),
+                    new VisibilityStateChecker(new IStateChecker[] {isLEAvailable, isDeltaMaxAvailable}, LogicalOperation.Or),
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Hertz),
                     new DefaultDoubleRangeChecker(),
@@ -510,7 +509,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "LE Peak Frequency Error Maximum",
                     AttributeTag.ModAcc_Results_FrequencyError_LE_PeakFrequencyErrorMaximum.ToString(),
                     _measurementFolder,
-                    new VisibilityStateChecker(new IStateChecker[] {isDeltaF2availableLE, isDeltaMaxAvailable}, LogicalOperation.Or),
+                    new VisibilityStateChecker(new IStateChecker[] {isLEAvailable, isDeltaMaxAvailable}, LogicalOperation.Or),
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Hertz),
                     new DefaultDoubleRangeChecker(),
@@ -530,7 +529,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "LE Initial Frequency Drift Maximum",
                     AttributeTag.ModAcc_Results_FrequencyError_LE_InitialFrequencyDriftMaximum.ToString(),
                     _measurementFolder,
-                    isDeltaF2availableLE,
+                    isLEAvailable,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Hertz),
                     new DefaultDoubleRangeChecker(),
@@ -550,7 +549,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "LE Peak Frequency Drift Maximum",
                     AttributeTag.ModAcc_Results_FrequencyError_LE_PeakFrequencyDriftMaximum.ToString(),
                     _measurementFolder,
-                    isDeltaF2availableLE,
+                    isLEAvailable,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Hertz),
                     new DefaultDoubleRangeChecker(),
@@ -570,7 +569,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "LE Peak Frequency Drift Rate Maximum",
                     AttributeTag.ModAcc_Results_FrequencyError_LE_PeakFrequencyDriftRateMaximum.ToString(),
                     _measurementFolder,
-                    isDeltaF2availableLE,
+                    isLEAvailable,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Hertz),
                     new DefaultDoubleRangeChecker(),
@@ -592,7 +591,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "Peak RMS DEVM Maximum",
                     AttributeTag.ModAcc_Results_DEVM_PeakRMSDEVMMaximum.ToString(),
                     _measurementFolder,
-                    isDeltaF2availableEDR,
+                    isEDRAvailable,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Percent),
                     new DefaultDoubleRangeChecker(),
@@ -612,7 +611,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "RMS DEVM Mean",
                     AttributeTag.ModAcc_Results_DEVM_RMSDEVMMean.ToString(),
                     _measurementFolder,
-                    isDeltaF2availableEDR,
+                    isEDRAvailable,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Percent),
                     new DefaultDoubleRangeChecker(),
@@ -632,7 +631,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "Peak DEVM Maximum",
                     AttributeTag.ModAcc_Results_DEVM_PeakDEVMMaximum.ToString(),
                     _measurementFolder,
-                    isDeltaF2availableEDR,
+                    isEDRAvailable,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Percent),
                     new DefaultDoubleRangeChecker(),
@@ -652,7 +651,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "99% DEVM",
                     AttributeTag.ModAcc_Results_DEVM_99DEVM.ToString(),
                     _measurementFolder,
-                    isDeltaF2availableEDR,
+                    isEDRAvailable,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Percent),
                     new DefaultDoubleRangeChecker(),
@@ -672,7 +671,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "Percentage of Symbols below 99% DEVM Limit",
                     AttributeTag.ModAcc_Results_DEVM_PercentageofSymbolsbelow99DEVMLimit.ToString(),
                     _measurementFolder,
-                    isDeltaF2availableEDR,
+                    isEDRAvailable,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Percent),
                     new DefaultDoubleRangeChecker(),
@@ -694,7 +693,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "Average RMS Magnitude Error Mean",
                     AttributeTag.ModAcc_Results_AverageRMSMagnitudeErrorMean.ToString(),
                     _measurementFolder,
-                    isDeltaF2availableEDR,
+                    isEDRAvailable,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Percent),
                     new DefaultDoubleRangeChecker(),
@@ -714,7 +713,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "Peak RMS Magnitude Error Maximum",
                     AttributeTag.ModAcc_Results_PeakRMSMagnitudeErrorMaximum.ToString(),
                     _measurementFolder,
-                    isDeltaF2availableEDR,
+                    isEDRAvailable,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Percent),
                     new DefaultDoubleRangeChecker(),
@@ -734,7 +733,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "Average RMS Phase Error Mean",
                     AttributeTag.ModAcc_Results_AverageRMSPhaseErrorMean.ToString(),
                     _measurementFolder,
-                    isDeltaF2availableEDR,
+                    isEDRAvailable,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Degrees),
                     new DefaultDoubleRangeChecker(),
@@ -755,7 +754,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "Peak RMS Phase Error Maximum",
                     AttributeTag.ModAcc_Results_PeakRMSPhaseErrorMaximum.ToString(),
                     _measurementFolder,
-                    isDeltaF2availableEDR,
+                    isEDRAvailable,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Degrees),
                     new DefaultDoubleRangeChecker(),
@@ -776,7 +775,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "I/Q Origin Offset Mean",
                     AttributeTag.ModAcc_Results_IQOriginOffsetMean.ToString(),
                     _measurementFolder,
-                    isDeltaF2availableEDR,
+                    isEDRAvailable,
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Decibels),
                     new DefaultDoubleRangeChecker(),
@@ -796,7 +795,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "Clock Drift Mean",
                     AttributeTag.ModAcc_Results_ClockDriftMean.ToString(),
                     _measurementFolder,
-                    new VisibilityStateChecker(new IStateChecker[] {isDeltaF2availableLE, isQualityFactorAvailable}, LogicalOperation.Or),
+                    new VisibilityStateChecker(new IStateChecker[] {isLEAvailable, isQualityFactorAvailable}, LogicalOperation.Or),
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.PartsPerMillion),
                     new DefaultDoubleRangeChecker(),
@@ -817,7 +816,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                     "Preamble Start Time Mean",
                     AttributeTag.ModAcc_Results_PreambleStartTimeMean.ToString(),
                     _measurementFolder,
-                    new VisibilityStateChecker(new IStateChecker[] {isDeltaF2availableLE, isDeltaMaxAvailable}, LogicalOperation.Or),
+                    new VisibilityStateChecker(new IStateChecker[] {isLEAvailable, isDeltaMaxAvailable}, LogicalOperation.Or),
                     double.NaN,
                     new DefaultMetricUnitsChecker(Units.Seconds),
                     new DefaultDoubleRangeChecker(),
