@@ -31,8 +31,8 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
         /// keys change, all three must be kept in step.
         /// </summary>
         private static readonly
-            System.Collections.Generic.Dictionary<string, int> _selectorString
-                = new System.Collections.Generic.Dictionary<System.String, int>()
+            Dictionary<string, int> _selectorString
+                = new Dictionary<string, int>()
                 {
                     { "BTSignal", 0 },
                     { "BTResult", 0 },
