@@ -8,10 +8,9 @@ using NationalInstruments.InstrumentFramework.RFSigAn;
 namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
 {
     /// <summary>
-    /// Makes the host's attributes. Parameter names are those most callers use; several
-    /// members keep a parameter under a caller's name although it holds the default value
-    /// (range, coercionRange, coercedToPacket, persisted). An attribute keeps its identifier,
-    /// selector keys, display name, tag and checkers; nothing reads the other arguments.
+    /// Makes the host's attributes. Parameter names are those most callers use. An attribute
+    /// keeps its identifier, selector keys, display name, tag and checkers; nothing reads the
+    /// other arguments.
     /// </summary>
     public static class AttributeFactory
     {
@@ -36,13 +35,13 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             string tag,
             string folder,
             IStateChecker visibility,
-            double range,
+            double defaultValue,
             IUnitsChecker unitsChecker,
             IRangeChecker rangeChecker,
             IValueFormatter formatter,
             bool saveToWorkspace)
         {
-            return Fill(new DoubleAttribute(range), administrativeID, instrumentSelectorIDs, name, tag, visibility, unitsChecker, rangeChecker, formatter);
+            return Fill(new DoubleAttribute(defaultValue), administrativeID, instrumentSelectorIDs, name, tag, visibility, unitsChecker, rangeChecker, formatter);
         }
 
         public static DoubleAttribute CreateDoubleAttribute(
@@ -56,14 +55,14 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             string attributeTag,
             string folderName,
             IStateChecker stateChecker,
-            double coercionRange,
+            double defaultValue,
             IUnitsChecker unitsChecker,
             IRangeChecker rangeChecker,
             int decimalPrecisionMaximum,
             DoubleFormattingMode formattingMode,
             bool saveToWorkspace)
         {
-            return Fill(new DoubleAttribute(coercionRange), attributeID, selectorString, description, attributeTag, stateChecker, unitsChecker, rangeChecker, new PrecisionValueFormatter(decimalPrecisionMaximum, formattingMode));
+            return Fill(new DoubleAttribute(defaultValue), attributeID, selectorString, description, attributeTag, stateChecker, unitsChecker, rangeChecker, new PrecisionValueFormatter(decimalPrecisionMaximum, formattingMode));
         }
 
         public static IntegerAttribute CreateIntegerAttribute(
@@ -119,12 +118,12 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             string tag,
             string folder,
             IStateChecker visibility,
-            long range,
+            long defaultValue,
             IUnitsChecker unitsChecker,
             IRangeChecker rangeChecker,
             bool dataHasError)
         {
-            return Fill(new IntegerAttribute(range), administrativeID, instrumentSelectorIDs, name, tag, visibility, unitsChecker, rangeChecker);
+            return Fill(new IntegerAttribute(defaultValue), administrativeID, instrumentSelectorIDs, name, tag, visibility, unitsChecker, rangeChecker);
         }
 
         public static BooleanAttribute CreateBooleanAttribute(
@@ -144,9 +143,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             return Fill(new BooleanAttribute(defaultValue), attributeIdentifier, supportedSignals, name, attributeTag, stateChecker);
         }
 
-        /// <summary>
-        /// coercedToPacket is the default value.
-        /// </summary>
         public static BooleanEnumAttribute CreateBooleanEnumAttribute(
             AttributeAccess accessibility,
             UpdateBehavior updateBehavior,
@@ -158,14 +154,14 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             string attributeTag,
             string folderString,
             IStateChecker stateChecker,
-            bool coercedToPacket,
+            bool defaultValue,
             bool monotonic)
         {
-            return Fill(new BooleanEnumAttribute(coercedToPacket), attributeIdentifier, supportedSignals, name, attributeTag, stateChecker);
+            return Fill(new BooleanEnumAttribute(defaultValue), attributeIdentifier, supportedSignals, name, attributeTag, stateChecker);
         }
 
         /// <summary>
-        /// The enabled switch of a measurement; persisted is its default value.
+        /// The enabled switch of a measurement.
         /// </summary>
         public static BooleanAttribute CreateMeasurementEnabledAttribute(
             AttributeAccess accessibility,
@@ -179,9 +175,9 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
             string attributeTag,
             string folderString,
             IStateChecker stateChecker,
-            bool persisted)
+            bool defaultValue)
         {
-            return Fill(new BooleanAttribute(persisted), attributeIdentifier, supportedSignals, measurementName, attributeTag, stateChecker);
+            return Fill(new BooleanAttribute(defaultValue), attributeIdentifier, supportedSignals, measurementName, attributeTag, stateChecker);
         }
 
         public static EnumAttribute<T> CreateEnumAttribute<T>(
@@ -296,54 +292,54 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
         public static SingleSelectorTraceAttribute<AnalogWaveform<float>> CreateFloatWaveformAttribute(
             AttributeAccess accessMode,
             UpdateBehavior updateBehavior,
-            int teardownIndex,
+            int administrativeID,
             IDictionary<string, int> instrumentSelectorIDs,
-            bool isInMemoryOnly,
+            bool isLoggable,
             string name,
             string tag,
-            string description,
+            string folder,
             IStateChecker visibility,
             FetchAnalogWaveformDelegate fetchAnalogWaveformDelegate,
             IUnitsChecker unitsChecker,
             Units xUnit,
             double xIncrement)
         {
-            return Fill(new SingleSelectorTraceAttribute<AnalogWaveform<float>>(fetchAnalogWaveformDelegate.Invoke), teardownIndex, instrumentSelectorIDs, name, tag, visibility, unitsChecker);
+            return Fill(new SingleSelectorTraceAttribute<AnalogWaveform<float>>(fetchAnalogWaveformDelegate.Invoke), administrativeID, instrumentSelectorIDs, name, tag, visibility, unitsChecker);
         }
 
         public static SingleSelectorTraceAttribute<PointWaveform> CreatePointWaveformAttribute(
             AttributeAccess accessMode,
             UpdateBehavior updateBehavior,
-            int teardownIndex,
+            int administrativeID,
             IDictionary<string, int> instrumentSelectorIDs,
-            bool isInMemoryOnly,
+            bool isLoggable,
             string name,
             string tag,
-            string description,
+            string folder,
             IStateChecker visibility,
             FetchPointTraceDelegate fetchPointTraceDelegate,
             Units xUnit,
             IUnitsChecker unitsChecker)
         {
-            return Fill(new SingleSelectorTraceAttribute<PointWaveform>(fetchPointTraceDelegate.Invoke), teardownIndex, instrumentSelectorIDs, name, tag, visibility, unitsChecker);
+            return Fill(new SingleSelectorTraceAttribute<PointWaveform>(fetchPointTraceDelegate.Invoke), administrativeID, instrumentSelectorIDs, name, tag, visibility, unitsChecker);
         }
 
         public static SelectorArrayTraceAttribute<IEnumerable<GenericWaveform<ComplexSingle>>> CreateComplexSingleArrayAttribute(
             AttributeAccess accessMode,
             UpdateBehavior updateBehavior,
-            int teardownIndex,
+            int administrativeID,
             IDictionary<string, int> instrumentSelectorIDs,
-            bool isInMemoryOnly,
+            bool isLoggable,
             string name,
             string tag,
-            string description,
+            string folder,
             IStateChecker visibility,
             ISelectorStringsBuilder selectorStringsBuilder,
             FetchComplexTraceArrayDelegate fetchComplexTraceArrayDelegate,
             IUnitsChecker unitsChecker,
             IEnumerable<string> traceNames)
         {
-            return Fill(new SelectorArrayTraceAttribute<IEnumerable<GenericWaveform<ComplexSingle>>>(selectorStringsBuilder, fetchComplexTraceArrayDelegate.Invoke), teardownIndex, instrumentSelectorIDs, name, tag, visibility, unitsChecker);
+            return Fill(new SelectorArrayTraceAttribute<IEnumerable<GenericWaveform<ComplexSingle>>>(selectorStringsBuilder, fetchComplexTraceArrayDelegate.Invoke), administrativeID, instrumentSelectorIDs, name, tag, visibility, unitsChecker);
         }
 
         public static SingleSelectorTraceAttribute<Spectrum<float>> CreateFloatSpectrumAttribute(

@@ -33,7 +33,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
                                                                                attributeTag: AttributeTag.ACP_MeasurementEnabled.ToString(),
                                                                                folderString: MeasurementFolder,
                                                                                stateChecker: new DefaultStateChecker(),
-                                                                               persisted: true));
+                                                                               defaultValue: true));
 
             // Offset channel mode is hidden in the UI but still sent to the hardware. Only keys 0
             // and 1 are valid, and the default 0 is Symmetric. Result visibility and the Number of
@@ -117,7 +117,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
                                                                        attributeTag: AttributeTag.ACP_Averaging_Enabled.ToString(),
                                                                        folderString: MeasurementFolder,
                                                                        stateChecker: new DefaultStateChecker(),
-                                                                       coercedToPacket: false,
+                                                                       defaultValue: false,
                                                                        monotonic: true));
 
             // The averaging count is between 1 and int.MaxValue, so zero and negative counts are

@@ -64,7 +64,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
                                                                tag: AttributeTag.ACP_Results_ReferenceChannelPower.ToString(),
                                                                folder: _measurementFolder,
                                                                visibility: new MeasurementResultStateChecker(_measurementEnabledTag),
-                                                               range: double.NaN,
+                                                               defaultValue: double.NaN,
                                                                unitsChecker: new DefaultMetricUnitsChecker(Units.DecibelMilliWatts),
                                                                rangeChecker: new DefaultDoubleRangeChecker(double.NegativeInfinity, double.PositiveInfinity),
                                                                formatter: new LogUnitsFormatter(),

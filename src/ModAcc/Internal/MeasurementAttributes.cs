@@ -31,7 +31,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                 attributeTag: AttributeTag.ModAcc_MeasurementEnabled.ToString(),
                 folderString: MeasurementFolder,
                 stateChecker: new DefaultStateChecker(),
-                persisted: false));
+                defaultValue: false));
 
             // Defaults to 1, which maps to "Preamble" in the item map. Values outside 0 to 2 have
             // no name in the map.
@@ -66,7 +66,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                 attributeTag: AttributeTag.ModAcc_EDR_IQOriginOffsetCorrectionEnabled.ToString(),
                 folderString: MeasurementFolder,
                 stateChecker: new StandardBasedPacketStateChecker(Standard.EDR),
-                coercedToPacket: false,
+                defaultValue: false,
                 monotonic: true));
 
             // Together with Averaging Count, this is listed in Measurement as a data-capture
@@ -81,7 +81,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
                 attributeTag: AttributeTag.ModAcc_Averaging_Enabled.ToString(),
                 folderString: MeasurementFolder,
                 stateChecker: new DefaultStateChecker(),
-                coercedToPacket: false,
+                defaultValue: false,
                 monotonic: true));
 
             // The range checker requires at least one average; the default is 10.

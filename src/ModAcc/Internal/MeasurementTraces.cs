@@ -385,21 +385,21 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
             RSA.AttributeFactory.FetchPointTraceDelegate fetchPointTraceDelegate,
             RSA.IStateChecker stateChecker)
         {
-            // The point trace attribute is read only and in memory only. It is refreshed on each
-            // acquisition and reported in hertz by default.
+            // The point trace attribute is read only. It is refreshed on each acquisition and
+            // reported in hertz by default.
             return RSA.AttributeFactory.CreatePointWaveformAttribute(
                         AttributeAccess.ReadOnly,
                         UpdateBehavior.AcquisitionDependent,
-                        teardownIndex: 0,
+                        administrativeID: 0,
                         new Dictionary<string, int>()
                         {
                             { "BTSignal", 0 },
                             { "BTResult", 0 },
                         },
-                        isInMemoryOnly: true,
+                        isLoggable: true,
                         label,
                         traceTag,
-                        description: string.Empty,
+                        folder: string.Empty,
                         stateChecker,
                         fetchPointTraceDelegate,
                         NationalInstruments.Units.Unknown,
@@ -417,21 +417,21 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
             Units units)
         {
             // Units are passed in per trace so that one helper serves hertz, radians, volts and
-            // dBc waveforms. The attribute is read only, in memory only and refreshed on each
-            // acquisition, and NaN is passed as its final value.
+            // dBc waveforms. The attribute is read only and refreshed on each acquisition, and NaN
+            // is passed as its final value.
             return RSA.AttributeFactory.CreateFloatWaveformAttribute(
                     AttributeAccess.ReadOnly,
                     UpdateBehavior.AcquisitionDependent,
-                    teardownIndex: 0,
+                    administrativeID: 0,
                     new Dictionary<string, int>()
                     {
                         { "BTSignal", 0 },
                         { "BTResult", 0 },
                     },
-                    isInMemoryOnly: true,
+                    isLoggable: true,
                     label,
                     traceTag,
-                    description: string.Empty,
+                    folder: string.Empty,
                     stateChecker,
                     fetchAnalogWaveformDelegate,
                     new RSA.DefaultMetricUnitsChecker(units),
@@ -453,12 +453,12 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.ModAcc.Internal
             return RSA.AttributeFactory.CreateComplexSingleArrayAttribute(
                 AttributeAccess.ReadOnly,
                 UpdateBehavior.AcquisitionDependent,
-                teardownIndex: 0,
+                administrativeID: 0,
                 _selectorString,
-                isInMemoryOnly: true,
+                isLoggable: true,
                 label,
                 traceTag,
-                description: string.Empty,
+                folder: string.Empty,
                 new RSA.VisibilityStateChecker(
                     new RSA.IStateChecker[]
                     {
