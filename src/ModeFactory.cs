@@ -89,8 +89,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT
       get
       {
         // Fixed RFmx attribute identifier for the selected port on the BTSignal object.
-        var attributeIdentifier = 11538429;
-        return new RFmxAttributeInfo(attributeIdentifier, "BTSignal", AttributeTag.SelectedPort.ToString());
+        return new RFmxAttributeInfo(11538429, "BTSignal", AttributeTag.SelectedPort.ToString());
       }
     }
 
@@ -108,8 +107,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT
       get
       {
         // Fixed RFmx attribute identifier for the limited-configuration-change setting.
-        var attributeIdentifier = 11587584;
-        return new RFmxEnumAttributeInfo(attributeIdentifier, "BTSignal", LimitedConfigurationChangeAttribute.LimitedConfigurationChangeAttributeTag, Constants.DefaultLimitedConfigurationChangeAttributeSupportedEnumValuePairs);
+        return new RFmxEnumAttributeInfo(11587584, "BTSignal", LimitedConfigurationChangeAttribute.LimitedConfigurationChangeAttributeTag, Constants.DefaultLimitedConfigurationChangeAttributeSupportedEnumValuePairs);
       }
     }
 
