@@ -465,7 +465,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Internal
                     defaultStateChecker,
                     0x71764129,
                     new RFmx.RFSigAn.DefaultMetricUnitsChecker(Units.None),
-                    new RFmx.RFSigAn.DefaultIntegerRangeChecker(0, 0x7FFFFFFF),
+                    new RFmx.RFSigAn.DefaultIntegerRangeChecker(0, int.MaxValue),
                     NumericValueFormatterFactory.CreateHexadecimalValueFormatter(),
                     true
                 ),
@@ -526,7 +526,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Internal
                     new PayloadLengthModeStateChecker(),
                     10,
                     new RFmx.RFSigAn.DefaultMetricUnitsChecker(Units.Bytes),
-                    new RFmx.RFSigAn.DefaultIntegerRangeChecker(0, 0x7FFFFFFF),
+                    new RFmx.RFSigAn.DefaultIntegerRangeChecker(0, int.MaxValue),
                     true
                 ),
                 RFmx.RFSigAn.AttributeFactory.CreateIntegerAttribute

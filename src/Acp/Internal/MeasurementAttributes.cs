@@ -35,9 +35,9 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
                                                                                stateChecker: new DefaultStateChecker(),
                                                                                defaultValue: true));
 
-            // Offset channel mode is hidden in the UI but still sent to the hardware. Only keys 0
-            // and 1 are valid, and the default 0 is Symmetric. Result visibility and the Number of
-            // Offsets state both depend on this value.
+            // Offset channel mode is hidden in the UI but still sent to the hardware. Only Symmetric
+            // and In-band are valid, and the default is Symmetric. Result visibility and the Number
+            // of Offsets state both depend on this value.
             attributes.Add(AttributeFactory.CreateEnumAttribute(accessibility: AttributeAccess.ReadWrite,
                                                                 updateBehavior: UpdateBehavior.Offline,
                                                                 attributeIdentifier: 11554818,
@@ -53,10 +53,10 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Acp.Internal
                                                                 stateChecker: new DefaultStateChecker(),
                                                                 valueList: new Dictionary<long, string>
                                                                 {
-                                                                    { 0L, "Symmetric" },
-                                                                    { 1L, "In-band" }
+                                                                    { (long)ACPOffsetChannelMode.Symmetric, "Symmetric" },
+                                                                    { (long)ACPOffsetChannelMode.InBand, "In-band" }
                                                                 },
-                                                                defaultValue: 0L,
+                                                                defaultValue: (long)ACPOffsetChannelMode.Symmetric,
                                                                 isHardware: true,
                                                                 isUIVisible: false));
 
