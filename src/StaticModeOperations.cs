@@ -125,17 +125,17 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT
             return ((IModeOperationsInternal) driverOperations.ModeOperations).FetchTwentydBBandwidthSpectrum(selectorString, timeout, ref spectrum);
         }
 
-        public static int FetchAcpSpectrum(IDriverOperations driverOperations, string selectorString, double timeOut, ref Spectrum<float> spectrum)
+        public static int FetchAcpSpectrum(IDriverOperations driverOperations, string selectorString, double timeout, ref Spectrum<float> spectrum)
         {
-            return ((IModeOperationsInternal) driverOperations.ModeOperations).FetchAcpSpectrum(selectorString, timeOut, ref spectrum);
+            return ((IModeOperationsInternal) driverOperations.ModeOperations).FetchAcpSpectrum(selectorString, timeout, ref spectrum);
         }
 
         /// <summary>
         /// Several selectors yield one spectrum each, returned through the out array.
         /// </summary>
-        public static int FetchAbsolutePowerTrace(IDriverOperations driverOperations, string[] selectorString, double timeOut, out Spectrum<float>[] spectrums)
+        public static int FetchAbsolutePowerTrace(IDriverOperations driverOperations, string[] selectorStrings, double timeout, out Spectrum<float>[] spectrums)
         {
-            return ((IModeOperationsInternal) driverOperations.ModeOperations).FetchAbsolutePowerTrace(selectorString, timeOut, out spectrums);
+            return ((IModeOperationsInternal) driverOperations.ModeOperations).FetchAbsolutePowerTrace(selectorStrings, timeout, out spectrums);
         }
     }
 }

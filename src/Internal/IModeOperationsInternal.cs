@@ -31,7 +31,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Internal
 
         int FetchModAccFrequencyWaveform(string selectorString, double timeout, ref AnalogWaveform<float> analogWaveform);
 
-        int FetchModAccConstellationTrace(string[] selectorString, double timeout, out IEnumerable<GenericWaveform<ComplexSingle>> modAccConstellationArray);
+        int FetchModAccConstellationTrace(string[] selectorStrings, double timeout, out IEnumerable<GenericWaveform<ComplexSingle>> modAccConstellationArray);
 
         int FetchModAccDEVMPerSymbolWaveform(string selectorString, double timeout, ref AnalogWaveform<float> analogWaveform);
 

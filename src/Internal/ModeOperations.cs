@@ -447,13 +447,13 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT.Internal
             return this.BT.ModAcc.Results.FetchFrequencyTrace(SelectorStringUtility.RemoveSignalSpecifierFromSelectorString(selectorString), timeout, ref analogWaveform);
         }
 
-        public int FetchModAccConstellationTrace(string[] selectorString, double timeout, out IEnumerable<GenericWaveform<ComplexSingle>> modAccConstellationArray)
+        public int FetchModAccConstellationTrace(string[] selectorStrings, double timeout, out IEnumerable<GenericWaveform<ComplexSingle>> modAccConstellationArray)
         {
             ComplexSingle[] constellationTrace = new ComplexSingle[0];
 
             // Only the first selector is used, and the single constellation is returned as a
             // one-item sequence.
-            int returnVal = this.BT.ModAcc.Results.FetchConstellationTrace(SelectorStringUtility.RemoveSignalSpecifierFromSelectorString(selectorString[0]), timeout, ref constellationTrace);
+            int returnVal = this.BT.ModAcc.Results.FetchConstellationTrace(SelectorStringUtility.RemoveSignalSpecifierFromSelectorString(selectorStrings[0]), timeout, ref constellationTrace);
             modAccConstellationArray = new GenericWaveform<ComplexSingle>(ModAccConstellation, constellationTrace).ToEnumerable();
 
             return returnVal;
