@@ -13,14 +13,13 @@ namespace NationalInstruments.InstrumentFramework.RFmx.BT
   /// The first argument "BT" is the mode name that GetSupportedMeasurementFactories compares
   /// against.
   /// </summary>
-  [ExportModeFactory("BT", RFmxInstrMXPersonalities.RFmxBT, "Bluetooth®", "BT", "ni-rfmx-bluetooth-c-runtime", @"RFmx\BT\C Runtime Support", "NationalInstruments.InstrumentFramework.RFSigAn", 100, true)]
+  [ExportModeFactory("BT", RFmxInstrMXPersonalities.RFmxBT, "Bluetooth®", "BT", PackageNameForBT, RegistryLocationForBTCRuntime, "NationalInstruments.InstrumentFramework.RFSigAn", Weight, true)]
   public sealed class ModeFactory
     : IModeFactory
   {
     #region Private Constants
     /// <summary>
-    /// These duplicate arguments of the ExportModeFactory attribute above and must be kept equal to
-    /// them by hand.
+    /// Arguments of the ExportModeFactory attribute above.
     /// </summary>
     private const string RegistryLocationForBTCRuntime = @"RFmx\BT\C Runtime Support";
     private const string PackageNameForBT = "ni-rfmx-bluetooth-c-runtime";
